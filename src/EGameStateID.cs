@@ -1,0 +1,20 @@
+/// <summary>
+/// Menu states sit below 100, loading is at 100, play states are 120-125 and unloading is 190.
+/// </summary>
+public enum EGameStateID
+{
+    MenuLevelSelect = 0,
+    MenuOptions = 1,
+    MenuClearSave = 2,
+    MenuOtherGames = 3,
+    MenuQuitConfirm = 4,
+    MenuGameTransition = 5,
+    Load = 100,
+    Gameplay = 120,
+    PlaySelect = 121,
+    PlayExecute = 122,
+    PlayForceUndo = 123,
+    PlayVictoryState = 124,
+    PlayMenuTransitionState = 125,
+    Unload = 190
+}

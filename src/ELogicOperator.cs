@@ -1,0 +1,8 @@
+/// <summary>
+/// How multiple conditions are combined.
+/// </summary>
+public enum ELogicOperator
+{
+    AND = 0,
+    OR = 1
+}
