@@ -69,7 +69,7 @@ public abstract class ABlock : LSTools.CachedMonoBehaviour
     [SerializeField] private int m_VisualElevationOffset = 0;
     [SerializeField] private bool m_IsSloped = false;
 
-    [SerializeField] private EBlockTerrainType m_TerrainType = EBlockTerrainType.Ground;
+    [SerializeField] private EBlockTerrainType m_TerrainType = EBlockTerrainType.Grass;
     [SerializeField] private TerrainTypePaletteData m_DefaultPaletteData = null;
     [System.NonSerialized] private TerrainTypePaletteData m_OverridePaletteData = null;
 

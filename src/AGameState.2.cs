@@ -4,9 +4,7 @@ using Rewired;
 using Rewired.Integration.UnityUI;
 using UnityEngine;
 
-using SolneVel;
-using SolneVel.UI;
-using SolneVel.Utils;
+using LSTools;
 
 public class MenuGameTransitionState : AGameState
 {

@@ -1,4 +1,4 @@
-using SolneVel;
+using LSTools;
 
 /// <summary>
 /// Base class for gameplay states.

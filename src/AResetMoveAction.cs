@@ -47,7 +47,7 @@ public abstract class AResetMoveAction : AMoveAction
 	public override void HandleFinished()
 	{
 		m_Ball.SetVisualPosition(m_ResetBlock.GetBallRootMidPosition(), 0f);
-		m_Ball.SetShadowVisibility(isVisible: true);
+		m_Ball.SetShadowVisibility(true);
 	}
 
 	protected override Vector3 GetLerpedPosition(float ratio)

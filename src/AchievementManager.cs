@@ -65,6 +65,7 @@ public class AchievementManager
 
 	public void ShowUI()
 	{
+		Social.ShowAchievementsUI();
 	}
 
 	public void CheckWorldBaseCompletionAchievement(WorldData worldData)
@@ -94,7 +95,23 @@ public class AchievementManager
 		UnlockAchievement("ach_bonus");
 	}
 
+	/// <summary>
+	/// Names missing from AchievementMap have no platform achievement and are ignored.
+	/// </summary>
 	public void UnlockAchievement(string achName)
 	{
+		string achId;
+		if (!string.IsNullOrEmpty(achName) && AchievementMap.TryGetValue(achName, out achId))
+		{
+			Social.ReportProgress(achId, 100.0, HandleAchievementReported);
+		}
+	}
+
+	private void HandleAchievementReported(bool success)
+	{
+		if (!success)
+		{
+			Debug.LogWarning("Achievement report failed");
+		}
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
-using DG.Tweening;
 
 public class AudioManager : MonoBehaviour
 {
@@ -32,8 +31,8 @@ public class AudioManager : MonoBehaviour
     OptionsManager m_Options = null;
 
     // Events
-    public readonly SolneVel.AEvent<float> OnMusicVolumeChanged = new SolneVel.AEvent<float>();
-    public readonly SolneVel.AEvent<float> OnSFXVolumeChanged = new SolneVel.AEvent<float>();
+    public readonly LSTools.AEvent<float> OnMusicVolumeChanged = new LSTools.AEvent<float>();
+    public readonly LSTools.AEvent<float> OnSFXVolumeChanged = new LSTools.AEvent<float>();
 
     // Const
     const string MUSIC_VOLUME = "mus_volume";
@@ -52,7 +51,7 @@ public class AudioManager : MonoBehaviour
 
     public void Initialize()
     {
-        m_Options = SolneVel.ASISingleton<GolfManager>.Instance.Options;
+        m_Options = LSTools.ASISingleton<GolfManager>.Instance.Options;
 
         // Pushes the stored option volumes into the mixer as soon as the options are known.
         UpdateMusicVolume();

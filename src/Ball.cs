@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 
-public class Ball : SolneVel.CachedMonoBehaviour
+public class Ball : LSTools.CachedMonoBehaviour
 {
     [SerializeField]
     Transform m_BallVisuals = null;
@@ -43,7 +43,7 @@ public class Ball : SolneVel.CachedMonoBehaviour
     [NonSerialized]
     List<TrailRenderer> m_ActiveTrails = new List<TrailRenderer>();
 
-    public readonly SolneVel.AEvent OnActionQueueFinished = new SolneVel.AEvent();
+    public readonly LSTools.AEvent OnActionQueueFinished = new LSTools.AEvent();
 
     [NonSerialized]
     TrailRenderer m_CurrentTrail = null;
@@ -183,7 +183,7 @@ public class Ball : SolneVel.CachedMonoBehaviour
 
         HighestVisualElevation = CurrentLogicBlock.GetVisualElevation();
 
-        Level level = SolneVel.ASISingleton<GolfManager>.Instance.Game.LevelMgr.CurrentLevel;
+        Level level = LSTools.ASISingleton<GolfManager>.Instance.Game.LevelMgr.CurrentLevel;
         StartMoveBlock = CurrentLogicBlock;
         LastSafeBlock = StartMoveBlock;
 
@@ -317,16 +317,16 @@ public class Ball : SolneVel.CachedMonoBehaviour
         Roll = 0;
     }
 
-    public void SetOutOfBounds(bool set)
+    public void SetOutOfBounds(bool oob)
     {
-        IsOutOfBounds = set;
+        IsOutOfBounds = oob;
 
         for (int i = 0; i < m_Renderers.Count; i++)
         {
             SpriteRenderer renderer = m_Renderers[i];
             if (renderer != null)
             {
-                renderer.gameObject.SetActive(!set);
+                renderer.gameObject.SetActive(!oob);
             }
         }
     }

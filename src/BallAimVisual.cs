@@ -1,9 +1,8 @@
 using System;
-using DG.Tweening;
 using UnityEngine;
 
 [RequireComponent(typeof(LineRenderer))]
-public class BallAimVisual : SolneVel.CachedMonoBehaviour
+public class BallAimVisual : LSTools.CachedMonoBehaviour
 {
     [SerializeField]
     LineRenderer m_Renderer = null;
@@ -41,7 +40,7 @@ public class BallAimVisual : SolneVel.CachedMonoBehaviour
         // Vibrates only on the hidden-to-visible transition, not on every call.
         if (set && IsVisible != set)
         {
-            SolneVel.ASISingleton<GolfManager>.Instance.Vibrations.Selection();
+            LSTools.ASISingleton<GolfManager>.Instance.Vibrations.Selection();
         }
 
         m_Renderer.enabled = set;
@@ -53,7 +52,7 @@ public class BallAimVisual : SolneVel.CachedMonoBehaviour
         // Vibrates only when a visible aim line actually changes direction.
         if (IsVisible && m_CurrentDirection != dir)
         {
-            SolneVel.ASISingleton<GolfManager>.Instance.Vibrations.Selection();
+            LSTools.ASISingleton<GolfManager>.Instance.Vibrations.Selection();
         }
 
         m_CurrentDirection = dir;

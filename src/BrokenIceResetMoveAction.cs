@@ -25,7 +25,7 @@ public class BrokenIceResetMoveAction : AResetMoveAction
 		if (m_BrokenIceBlock != null)
 		{
 			m_Ball.UnparentCurrentTrail();
-			m_BrokenIceBlock.SetBrokenState(setTrue: true);
+			m_BrokenIceBlock.SetBrokenState(true);
 		}
 	}
 

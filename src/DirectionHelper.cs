@@ -7,7 +7,7 @@ public static class DirectionHelper
     /// <summary>
     /// Any other value, None included, gives SE.
     /// </summary>
-    public static EDirection GetReverseDirection(EDirection dir)
+    public static EDirection GetReverseDirection(this EDirection dir)
     {
         switch (dir)
         {
@@ -41,7 +41,7 @@ public static class DirectionHelper
     /// Adds the enum values and wraps by 4, so it only holds when the four diagonals are the values
     /// 0 to 3.
     /// </summary>
-    public static EDirection GetRotatedDirection(EDirection dir, EDirection mod)
+    public static EDirection GetRotatedDirection(this EDirection dir, EDirection mod)
     {
         int gap = (int)dir + (int)mod;
         return (EDirection)(gap % 4);

@@ -16,5 +16,6 @@ public enum EGameStateID
     PlayForceUndo = 123,
     PlayVictoryState = 124,
     PlayMenuTransitionState = 125,
+    Restart = 126,
     Unload = 190
 }

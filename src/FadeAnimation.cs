@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using SolneVel;
+using LSTools;
 
 /// <summary>
 /// Animates an overlay image.

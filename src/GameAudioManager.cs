@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Extends the menu sounds with camera, ball, block and game UI sources. The whole lookup goes

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using SolneVel;
+using LSTools;
 
 /// <summary>
 /// Drives the high level gameplay flow.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SolneVel;
+using LSTools;
 
 /// <summary>
 /// Implementation of a ASceneManager which manages every gameplay aspect

@@ -1,4 +1,4 @@
-using SolneVel;
+using LSTools;
 using Rewired;
 
 /// <summary>

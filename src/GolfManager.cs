@@ -1,6 +1,6 @@
 using Rewired;
 using System.Collections.Generic;
-using SolneVel;
+using LSTools;
 using UnityEngine;
 
 public class GolfManager : ASISingleton<GolfManager>

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections;
 using UnityEngine.Events;
-using SolneVel;
+using LSTools;
 
 public class InitManager : MonoBehaviour
 {

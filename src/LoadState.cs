@@ -1,5 +1,5 @@
 using UnityEngine;
-using SolneVel;
+using LSTools;
 
 /// <summary>
 /// Loads level data, UI, and audio.

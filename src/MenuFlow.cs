@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using SolneVel;
+using LSTools;
 using Rewired;
 
 /// <summary>
@@ -160,7 +160,7 @@ public class MenuFlow : AFSMModule
 
         // The state ID is read before the transition so that closing goes back to the menu that
         // opened the panel.
-        if ( FSM.CurrentStateId == (int) EMenuStateID.Options )
+        if ( FSM.CurrentStateId == (int) EGameStateID.MenuOptions )
         {
             m_StateBinder.Bind( m_OtherGamesState.OnCloseRequested, ShowOptions );
         }
@@ -178,7 +178,7 @@ public class MenuFlow : AFSMModule
         m_StateBinder.Unbind();
         m_StateBinder.Bind( m_QuitConfirmState.OnYesRequested, HandleQuitGameRequested );
 
-        if ( FSM.CurrentStateId == (int) EMenuStateID.Options )
+        if ( FSM.CurrentStateId == (int) EGameStateID.MenuOptions )
         {
             m_StateBinder.Bind( m_QuitConfirmState.OnNoRequested, ShowOptions );
         }

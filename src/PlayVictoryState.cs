@@ -1,5 +1,5 @@
 using UnityEngine;
-using SolneVel;
+using LSTools;
 
 /// <summary>
 /// The PlayVictoryState is the GameState where the player is rewarded for completing the level.

@@ -24,7 +24,7 @@ public class TeleportMoveAction : AMoveAction
 		// The visual block switches before positioning, and the ball's elevation is taken from the
 		// target.
 		m_Ball.CurrentVisualBlock = m_TargetBlock;
-		m_Ball.SetVisualPosition(m_TargetBlock.GetBallRootMidPosition(), m_TargetBlock.GetBallVisualElevation(cornerBelowElevation: false));
+		m_Ball.SetVisualPosition(m_TargetBlock.GetBallRootMidPosition(), m_TargetBlock.GetBallVisualElevation(false));
 		m_Ball.SetOutOfBounds(oob: false);
 		m_Ball.CreateNewTrail();
 	}

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Gameplay.Cards;
-using DG.Tweening;
 using System;
 
 /// <summary>

@@ -12,6 +12,7 @@ public class UIGameDebugPanel : AUIPanel
 	// Internal Values
 	private LevelManager m_LevelMgr;
 	private LevelData m_TargetLevel;
+	private readonly AEventBinder m_Binder = new AEventBinder();
 
 	//------------------------------------------
 	//			AUIPanel Functions
@@ -27,16 +28,16 @@ public class UIGameDebugPanel : AUIPanel
 		m_LevelMgr = golfMgr.Game.LevelMgr;
 
 		// Visibility
-		ar.Bind(golfMgr.OnDebugEnabled, HandleDebugEnabled);
+		m_Binder.Bind(golfMgr.OnDebugEnabled, HandleDebugEnabled);
 		if(golfMgr.IsDebugActive)
 		{
 			Show(false);
 		}
 
 		// Callbacks
-		ar.Bind<Level>(m_LevelMgr.OnLevelLoaded, HandleLevelLoaded);
-		ar.Bind(m_PrevLevelButton.OnClicked, HandlePrevLevelButtonClicked);
-		ar.Bind(m_NextLevelButton.OnClicked, HandleNextLevelButtonClicked);
+		m_Binder.Bind<Level>(m_LevelMgr.OnLevelLoaded, HandleLevelLoaded);
+		m_Binder.Bind(m_PrevLevelButton.OnClicked, HandlePrevLevelButtonClicked);
+		m_Binder.Bind(m_NextLevelButton.OnClicked, HandleNextLevelButtonClicked);
 	}
 
 	//------------------------------------------
@@ -89,8 +90,8 @@ public class UIGameDebugPanel : AUIPanel
 			m_TargetLevel = data;
 			// Loading waits for the unload to finish; the listener is removed in the handler so it
 			// fires only once per request.
-			flow.OnUnloadFinished.AddListener(HandleLevelUnloaded);
-			flow.UnloadLevel();
+			m_Binder.Bind(flow.OnUnloadFinished, HandleLevelUnloaded);
+			flow.UnloadLevel(false);
 		}
 	}
 
@@ -99,8 +100,8 @@ public class UIGameDebugPanel : AUIPanel
 		GameFlow flow = GolfManager.Instance.Game.Flow;
 		if (flow != null)
 		{
-			flow.OnUnloadFinished.RemoveListener(HandleLevelUnloaded);
-			flow.LoadLevel(m_TargetLevel);
+			m_Binder.Unbind(flow.OnUnloadFinished, HandleLevelUnloaded);
+			flow.LoadLevel(m_TargetLevel, false, false);
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using LSTools;
-using LSTools.Utility;
 using Rewired;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,8 +1,6 @@
-using Gameplay.Controllers;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// Side menu button with a separate icon for gamepad and for keyboard, a label key and a tint.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LSTools.InputModule;
 using LSTools;
 
 public class UIMainMenuVerticalPanel : AUIMainMenuPanel

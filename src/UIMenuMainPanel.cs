@@ -1,5 +1,4 @@
 using LSTools;
-using LSTools.InputModule;
 using UnityEngine;
 
 public class UIMenuMainPanel : AUIPanel

@@ -1,0 +1,17 @@
+namespace LSTools
+{
+    /// <summary>
+    /// Two values kept together.
+    /// </summary>
+    public class APair<T1, T2>
+    {
+        public T1 First { get; private set; }
+        public T2 Second { get; private set; }
+
+        public APair(T1 first, T2 second)
+        {
+            First = first;
+            Second = second;
+        }
+    }
+}

@@ -1,0 +1,84 @@
+using LSTools;
+using UnityEngine;
+
+/// <summary>
+/// World selector of the level select: shows the current world's name and whether all its levels
+/// are completed, with buttons asking for the previous and next world.
+/// </summary>
+public class UIWorldButtonsPanel : MonoBehaviour
+{
+    [SerializeField] private LocalizedTMP_Text m_WorldName;
+    [SerializeField] private GameObject m_CompletedIcon;
+    [SerializeField] private UIGolfButton m_PrevButton;
+    [SerializeField] private UIGolfButton m_NextButton;
+
+    public readonly AEvent<WorldData> OnWorldRequested = new AEvent<WorldData>();
+    public readonly AEvent OnPrevWorldRequested = new AEvent();
+    public readonly AEvent OnNextWorldRequested = new AEvent();
+
+    public WorldData CurrentWorld { get; private set; }
+
+    private readonly AEventBinder m_Binder = new AEventBinder();
+
+    public void Initialize()
+    {
+        m_Binder.Bind(m_PrevButton.OnClicked, HandlePrevClicked);
+        m_Binder.Bind(m_NextButton.OnClicked, HandleNextClicked);
+    }
+
+    public void Uninitialize()
+    {
+        m_Binder.Unbind();
+        CurrentWorld = null;
+    }
+
+    /// <summary>
+    /// Shows the first world until a world is requested.
+    /// </summary>
+    public void LoadWorlds(LevelSelectData data)
+    {
+        if (data.Worlds.Count > 0)
+        {
+            ShowWorld(data.Worlds[0]);
+        }
+    }
+
+    /// <summary>
+    /// Makes the world current; with callback true, OnWorldRequested is raised for it.
+    /// </summary>
+    public void RequestWorld(WorldData world, bool callback)
+    {
+        ShowWorld(world);
+
+        if (callback)
+        {
+            OnWorldRequested.Invoke(world);
+        }
+    }
+
+    private void ShowWorld(WorldData world)
+    {
+        CurrentWorld = world;
+
+        if (m_WorldName != null)
+        {
+            // World names may be localization keys; a name that is no key shows as is.
+            m_WorldName.SetText(world.Name, true);
+        }
+
+        if (m_CompletedIcon != null)
+        {
+            m_CompletedIcon.SetActive(world.AreAllLevelsCompleted());
+        }
+    }
+
+    private void HandlePrevClicked()
+    {
+        OnPrevWorldRequested.Invoke();
+    }
+
+    private void HandleNextClicked()
+    {
+        OnNextWorldRequested.Invoke();
+    }
+}
