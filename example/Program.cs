@@ -46,9 +46,9 @@ static class Program
                 if (!Run(w))
                     Console.WriteLine("error: " + line);
             }
-            catch (FormatException)
+            catch (Exception e)
             {
-                Console.WriteLine("error: " + line);
+                Console.WriteLine("error: " + line + ": " + e.Message);
             }
         }
     }
@@ -67,7 +67,10 @@ static class Program
             case "press" when w.Length == 2: Engine.PressButton(arg); break;
             case "key" when w.Length == 2 && Enum.TryParse(arg, out KeyCode key): Engine.PressKey(key); break;
             case "scroll" when w.Length == 2: Engine.Scroll(float.Parse(arg)); break;
-            case "axis" when w.Length == 3: Engine.SetAxis(arg, float.Parse(w[2])); break;
+            case "axis" when w.Length % 2 == 1 && w.Length > 1:
+                for (int i = 1; i < w.Length; i += 2)
+                    Engine.SetAxis(w[i], float.Parse(w[i + 1]));
+                break;
             case "drag" when w.Length == 3: Engine.Drag(float.Parse(arg), float.Parse(w[2])); break;
             case "submit" when w.Length == 1: Engine.Submit(); break;
             case "click" when rest != null:

@@ -5,7 +5,7 @@ namespace LSTools
     /// </summary>
     public abstract class AFSMModule : AModule
     {
-        public AState.StateMachine FSM { get; private set; } = new AState.StateMachine();
+        public AState.StateMachine FSM { get; } = new AState.StateMachine();
 
         protected readonly AEventBinder m_Binder = new AEventBinder();
 

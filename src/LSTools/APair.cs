@@ -5,8 +5,8 @@ namespace LSTools
     /// </summary>
     public class APair<T1, T2>
     {
-        public T1 First { get; private set; }
-        public T2 Second { get; private set; }
+        public T1 First { get; }
+        public T2 Second { get; }
 
         public APair(T1 first, T2 second)
         {

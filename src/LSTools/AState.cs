@@ -9,8 +9,8 @@ namespace LSTools
     /// </summary>
     public abstract class AState
     {
-        public int Id { get; private set; }
-        public StateMachine FSM { get; private set; } = new StateMachine();
+        public int Id { get; }
+        public StateMachine FSM { get; } = new StateMachine();
 
         protected AState(int id)
         {
