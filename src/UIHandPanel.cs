@@ -270,15 +270,18 @@ public class UIHandPanel : AUIPanel
     }
 
     /// <summary>
-    /// Lines the anchors up in sorted order, centred on the anchor container.
+    /// Lines the anchors up in sorted order, centred on the anchor container, and keeps the
+    /// children in that order.
     /// </summary>
     private void UpdateLayout()
     {
         float start = -(SortedCards.Count - 1) * m_CardSpacing * .5f;
         for (int i = 0; i < SortedCards.Count; i++)
         {
-            UICardAnchor anchor = m_Slots[SortedCards[i]].Anchor;
-            anchor.Transform.localPosition = new Vector3(start + i * m_CardSpacing, 0, 0);
+            CardSlot slot = m_Slots[SortedCards[i]];
+            slot.Anchor.Transform.localPosition = new Vector3(start + i * m_CardSpacing, 0, 0);
+            slot.Anchor.Transform.SetSiblingIndex(i);
+            slot.View.Transform.SetSiblingIndex(i);
         }
     }
 

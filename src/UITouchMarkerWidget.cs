@@ -3,15 +3,13 @@ using UnityEngine.UI;
 using LSTools;
 
 /// <summary>
-/// Marker shown while aiming by touch: a root at the touch start and an arrow pointing along the
+/// Marker shown while aiming by touch: placed at the touch start, with an arrow pointing along the
 /// drag, coloured by whether aiming is allowed and whether releasing would launch
 /// </summary>
 public class UITouchMarkerWidget : CachedMonoBehaviour
 {
     // References
-    [SerializeField] private RectTransform m_Root;
-    [SerializeField] private RectTransform m_Arrow;
-    [SerializeField] private Image m_ArrowImage;
+    [SerializeField] private Image m_Arrow;
 
     [Header("Visuals")]
     [SerializeField] private float m_MaxArrowLength = 200;
@@ -41,12 +39,12 @@ public class UITouchMarkerWidget : CachedMonoBehaviour
 
     public void SetVisible(bool set)
     {
-        m_Root.gameObject.SetActive(set);
+        gameObject.SetActive(set);
     }
 
     public void SetRootPosition(Vector2 position)
     {
-        m_Root.position = position;
+        Transform.position = position;
     }
 
     /// <summary>
@@ -56,15 +54,16 @@ public class UITouchMarkerWidget : CachedMonoBehaviour
     {
         m_CanLaunch = canLaunch;
 
-        if (m_Arrow != null)
+        RectTransform arrow = m_Arrow.transform as RectTransform;
+        if (arrow != null)
         {
             Vector2 flatDelta = delta;
             float angle = Mathf.Atan2(flatDelta.y, flatDelta.x) * Mathf.Rad2Deg;
-            m_Arrow.localRotation = Quaternion.Euler(0, 0, angle);
+            arrow.localRotation = Quaternion.Euler(0, 0, angle);
 
-            Vector2 size = m_Arrow.sizeDelta;
+            Vector2 size = arrow.sizeDelta;
             size.x = Mathf.Min(flatDelta.magnitude, m_MaxArrowLength);
-            m_Arrow.sizeDelta = size;
+            arrow.sizeDelta = size;
         }
 
         UpdateColor();
@@ -75,16 +74,13 @@ public class UITouchMarkerWidget : CachedMonoBehaviour
     //--------------------------------------------------------
     private void UpdateColor()
     {
-        if (m_ArrowImage != null)
+        if (!m_IsValid)
         {
-            if (!m_IsValid)
-            {
-                m_ArrowImage.color = m_InvalidColor;
-            }
-            else
-            {
-                m_ArrowImage.color = m_CanLaunch ? m_LaunchColor : m_ValidColor;
-            }
+            m_Arrow.color = m_InvalidColor;
+        }
+        else
+        {
+            m_Arrow.color = m_CanLaunch ? m_LaunchColor : m_ValidColor;
         }
     }
 }

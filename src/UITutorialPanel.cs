@@ -9,8 +9,7 @@ public class UITutorialPanel : AUIPanel
 {
     // References
     [SerializeField] private RectTransform m_WindowContainer;
-    [SerializeField] private GameObject m_UndoHint;
-    [SerializeField] private TMP_Text m_UndoHintText;
+    [SerializeField] private TMP_Text m_UndoHint;
 
     // Internal Values
     private UITutorialWindow m_CurrentWindow;
@@ -60,12 +59,12 @@ public class UITutorialPanel : AUIPanel
         if (m_UndoHint != null)
         {
             // The text is read again on every showing so it follows the current language
-            if (set && m_UndoHintText != null)
+            if (set)
             {
-                m_UndoHintText.text = LocalizationManager.GetText(UNDO_HINT_KEY);
+                m_UndoHint.text = LocalizationManager.GetText(UNDO_HINT_KEY);
             }
 
-            m_UndoHint.SetActive(set);
+            m_UndoHint.gameObject.SetActive(set);
         }
     }
 }
