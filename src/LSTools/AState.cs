@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace LSTools
 {
@@ -49,10 +48,7 @@ namespace LSTools
 
             public void AddState(AState state)
             {
-                if (!m_States.Contains(state))
-                {
-                    m_States.Add(state);
-                }
+                m_States.Add(state);
             }
 
             /// <summary>
@@ -60,12 +56,6 @@ namespace LSTools
             /// </summary>
             public void TransitionTo(AState state)
             {
-                if (!m_States.Contains(state))
-                {
-                    Debug.LogWarning("State " + state + " was not added to this machine");
-                    return;
-                }
-
                 AState prevState = m_CurrentState;
                 if (prevState != null)
                 {
