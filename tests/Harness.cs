@@ -41,6 +41,7 @@ public abstract class Harness : IDisposable
 
     public void Dispose()
     {
+        Engine.Reset();
         if (Directory.Exists(Save))
             Directory.Delete(Save, true);
     }
