@@ -103,11 +103,8 @@ public abstract class AUIMainMenuPanel : AUIPanel
             m_HighlightedButton.SetHighlight(false);
         }
 
-        m_HighlightedButton = button as UIMainMenuSideButton;
-        if (m_HighlightedButton != null)
-        {
-            m_HighlightedButton.SetHighlight(true);
-        }
+        m_HighlightedButton = (UIMainMenuSideButton)button;
+        m_HighlightedButton.SetHighlight(true);
 
         // Selection sound only for pointer or pad input, not while touching.
         if (InputManager.GetTouchCount() == 0)
@@ -147,15 +144,8 @@ public abstract class AUIMainMenuPanel : AUIPanel
 
     private static void SetSwapButtonVisible(UIMainMenuButton shown, UIMainMenuButton hidden)
     {
-        if (shown != null)
-        {
-            shown.gameObject.SetActive(true);
-        }
-
-        if (hidden != null)
-        {
-            hidden.gameObject.SetActive(false);
-        }
+        shown.gameObject.SetActive(true);
+        hidden.gameObject.SetActive(false);
     }
 
     #endregion Private Methods

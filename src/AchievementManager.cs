@@ -101,17 +101,9 @@ public class AchievementManager
 	public void UnlockAchievement(string achName)
 	{
 		string achId;
-		if (!string.IsNullOrEmpty(achName) && AchievementMap.TryGetValue(achName, out achId))
+		if (AchievementMap.TryGetValue(achName, out achId))
 		{
-			Social.ReportProgress(achId, 100.0, HandleAchievementReported);
-		}
-	}
-
-	private void HandleAchievementReported(bool success)
-	{
-		if (!success)
-		{
-			Debug.LogWarning("Achievement report failed");
+			Social.ReportProgress(achId, 100.0, null);
 		}
 	}
 }

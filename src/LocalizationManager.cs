@@ -20,7 +20,7 @@ public static class LocalizationManager
     /// <summary>
     /// Key of the current language.
     /// </summary>
-    public static string Language { get; private set; } = DEFAULT_LANGUAGE;
+    public static string Language { get; } = DEFAULT_LANGUAGE;
 
     #endregion Attributes
     #region Public Methods

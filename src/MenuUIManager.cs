@@ -57,12 +57,9 @@ public class MenuUIManager : AUIManager
         m_VerticalPanel.gameObject.SetActive(!isHorizontal);
         CurrentPanel = isHorizontal ? (AUIMainMenuPanel)m_HorizontalPanel : m_VerticalPanel;
 
-        if (m_MainPanel != null)
-        {
-            // Only the current layout is active, so the panels move under its container before
-            // they are sized.
-            m_MainPanel.transform.SetParent(isHorizontal ? m_HorizontalDir : m_VerticalDir);
-            m_MainPanel.ResizeAfterReparenting();
-        }
+        // Only the current layout is active, so the panels move under its container before they
+        // are sized.
+        m_MainPanel.transform.SetParent(isHorizontal ? m_HorizontalDir : m_VerticalDir);
+        m_MainPanel.ResizeAfterReparenting();
     }
 }

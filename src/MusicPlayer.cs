@@ -29,9 +29,9 @@ public class MusicPlayer : MonoBehaviour
 
     private void Update()
     {
-        if (m_IsFading && m_Source != null)
+        if (m_IsFading)
         {
-            float step = (m_FadeOutDuration > 0f) ? m_Volume * Time.deltaTime / m_FadeOutDuration : m_Volume;
+            float step = m_Volume * Time.deltaTime / m_FadeOutDuration;
             m_Source.volume = Mathf.Max(0f, m_Source.volume - step);
 
             if (m_Source.volume <= 0f)
@@ -50,16 +50,13 @@ public class MusicPlayer : MonoBehaviour
     /// </summary>
     public void Initialize(AudioManager audio)
     {
-        if (m_Source != null && !m_IsFading)
-        {
-            m_Volume = m_Source.volume;
-            m_Source.loop = true;
-        }
+        m_Volume = m_Source.volume;
+        m_Source.loop = true;
     }
 
     public void PlayClip(AudioClip clip)
     {
-        if (m_Source != null && clip != null)
+        if (clip != null)
         {
             // A fade in progress is cancelled, even when the same clip carries on.
             m_IsFading = false;
@@ -76,7 +73,7 @@ public class MusicPlayer : MonoBehaviour
 
     public void FadeOut()
     {
-        if (m_Source != null && m_Source.isPlaying)
+        if (m_Source.isPlaying)
         {
             m_IsFading = true;
         }

@@ -36,8 +36,6 @@ public class PlatformManager : MonoBehaviour
 
     public void Initialize()
     {
-        Debug.Log(string.Format("Platform {0}x{1} horizontal:{2} tablet:{3} widescreen phone:{4}",
-            Screen.width, Screen.height, IsHorizontal, IsTablet, WidescreenPhoneCheck));
     }
 
     #endregion Public Methods
@@ -46,7 +44,7 @@ public class PlatformManager : MonoBehaviour
     private static float GetAspectRatio()
     {
         float longSide = Mathf.Max(Screen.width, Screen.height);
-        float shortSide = Mathf.Max(1, Mathf.Min(Screen.width, Screen.height));
+        float shortSide = Mathf.Min(Screen.width, Screen.height);
         return longSide / shortSide;
     }
 

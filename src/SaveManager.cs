@@ -43,7 +43,7 @@ public class SaveManager
 
     public bool IsLevelCompleted(LevelData level)
     {
-        return level != null && SaveFile.KeyExists(GetLevelKey(level));
+        return SaveFile.KeyExists(GetLevelKey(level));
     }
 
     /// <summary>
@@ -51,11 +51,8 @@ public class SaveManager
     /// </summary>
     public void SetLevelCompleted(LevelData level, int moveCount)
     {
-        if (level != null)
-        {
-            string key = GetLevelKey(level);
-            Save(key, Mathf.Min(moveCount, Load(key, moveCount)));
-        }
+        string key = GetLevelKey(level);
+        Save(key, Mathf.Min(moveCount, Load(key, moveCount)));
     }
 
     public void ClearSaveData()

@@ -30,15 +30,9 @@ public class SpriteScroller : MonoBehaviour
     #endregion Attributes
     #region Unity Runtime
 
-    private void Awake()
-    {
-        if (m_Renderer == null)
-            m_Renderer = GetComponent<Renderer>();
-    }
-
     private void Update()
     {
-        if (m_IsScrolling && m_Renderer != null)
+        if (m_IsScrolling)
         {
             // Kept within -1..1 so the offset never grows without bound.
             m_Offset.x = (m_Offset.x + m_Direction.x * m_Speed * Time.deltaTime) % 1f;

@@ -116,10 +116,7 @@ public class UICarousel : MonoBehaviour, IDragHandler, IEndDragHandler
 
     private void UpdateContent()
     {
-        if (m_Content != null)
-        {
-            m_Content.localPosition = new Vector3(-Position * m_ElementSpacing, 0f, 0f);
-        }
+        m_Content.localPosition = new Vector3(-Position * m_ElementSpacing, 0f, 0f);
     }
 
     #endregion Private Methods

@@ -183,12 +183,7 @@ public class UIHandPanel : AUIPanel
 
     private void HandleCardRemoved(Card card, bool force)
     {
-        CardSlot slot;
-        if (!m_Slots.TryGetValue(card, out slot))
-        {
-            return;
-        }
-
+        CardSlot slot = m_Slots[card];
         m_Slots.Remove(card);
         SortedCards.Remove(card);
         if (m_SelectedCard == card)
@@ -227,7 +222,7 @@ public class UIHandPanel : AUIPanel
     private void HandleCardViewClicked(Card card)
     {
         // Views of removed cards may still be clicked while they leave
-        if (card != null && m_Slots.ContainsKey(card))
+        if (m_Slots.ContainsKey(card))
         {
             OnCardClicked.Invoke(card);
         }

@@ -35,30 +35,20 @@ public class UILevelButton : UIGolfButton
         string displayName = level.GetDisplayName();
         gameObject.name = displayName;
 
-        if (m_Label != null)
-        {
-            string stateKey = level.IsCompleted() ? COMPLETED_KEY : (level.IsUnlocked() ? OPEN_KEY : LOCKED_KEY);
-            m_Label.text = displayName + " " + LocalizationManager.GetText(stateKey);
-        }
+        string stateKey = level.IsCompleted() ? COMPLETED_KEY : (level.IsUnlocked() ? OPEN_KEY : LOCKED_KEY);
+        m_Label.text = displayName + " " + LocalizationManager.GetText(stateKey);
 
         WorldPaletteData palette = level.GetPalette();
         if (palette != null)
         {
-            if (m_Label != null)
-            {
-                m_Label.color = palette.LevelTextColor;
-            }
-
-            if (m_Background != null)
-            {
-                m_Background.color = palette.ButtonBackColor;
-            }
+            m_Label.color = palette.LevelTextColor;
+            m_Background.color = palette.ButtonBackColor;
         }
     }
 
     private void HandleClicked()
     {
-        if (Level != null && Level.IsUnlocked())
+        if (Level.IsUnlocked())
         {
             OnLevelRequested.Invoke(Level);
         }

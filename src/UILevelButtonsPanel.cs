@@ -30,7 +30,7 @@ public class UILevelButtonsPanel : MonoBehaviour
         for (int i = 0; i < levels.Count; i++)
         {
             LevelData level = levels[i];
-            if (level != null && !m_Buttons.ContainsKey(level))
+            if (level != null)
             {
                 UILevelButton button = Instantiate(m_LevelButtonTemplate, m_ButtonDir);
                 button.Initialize();

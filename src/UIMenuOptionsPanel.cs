@@ -46,8 +46,6 @@ public class UIMenuOptionsPanel : AUIPanel
         m_Binder.Bind(m_ReduceMotionButton.OnClicked, HandleReduceMotionClicked);
         m_Binder.Bind(m_PullControlsButton.OnClicked, HandlePullControlsClicked);
         m_Binder.Bind(m_ClearSaveButton.OnClicked, HandleClearSaveClicked);
-
-        RefreshValues();
     }
 
     public override void Uninitialize()
@@ -84,21 +82,13 @@ public class UIMenuOptionsPanel : AUIPanel
     {
         GolfManager.PlaySFX(ESFXType.ButtonClick);
 
-        AudioManager audio = GolfManager.Instance.Audio;
-        if (audio != null)
-        {
-            audio.ToggleMusicVolume();
-        }
+        GolfManager.Instance.Audio.ToggleMusicVolume();
         RefreshValues();
     }
 
     private void HandleSFXClicked()
     {
-        AudioManager audio = GolfManager.Instance.Audio;
-        if (audio != null)
-        {
-            audio.ToggleSFXVolume();
-        }
+        GolfManager.Instance.Audio.ToggleSFXVolume();
         RefreshValues();
 
         // Played after the change, so the click is heard at the new volume.
@@ -139,26 +129,15 @@ public class UIMenuOptionsPanel : AUIPanel
         OptionsManager options = GolfManager.Instance.Options;
         AudioManager audio = GolfManager.Instance.Audio;
 
-        if (audio != null)
-        {
-            SetValue(m_MusicValue, audio.IsMusicActive() ? audio.GetMusicVolume().ToString() : LocalizationManager.GetText(OFF_KEY));
-            SetValue(m_SFXValue, audio.IsSFXActive() ? audio.GetSFXVolume().ToString() : LocalizationManager.GetText(OFF_KEY));
-        }
-        SetValue(m_ReduceMotionValue, GetOnOffText(options.IsReduceMotionOn));
-        SetValue(m_PullControlsValue, GetOnOffText(options.PullControls));
+        m_MusicValue.text = audio.IsMusicActive() ? audio.GetMusicVolume().ToString() : LocalizationManager.GetText(OFF_KEY);
+        m_SFXValue.text = audio.IsSFXActive() ? audio.GetSFXVolume().ToString() : LocalizationManager.GetText(OFF_KEY);
+        m_ReduceMotionValue.text = GetOnOffText(options.IsReduceMotionOn);
+        m_PullControlsValue.text = GetOnOffText(options.PullControls);
     }
 
     private static string GetOnOffText(bool set)
     {
         return LocalizationManager.GetText(set ? ON_KEY : OFF_KEY);
-    }
-
-    private static void SetValue(TMP_Text label, string value)
-    {
-        if (label != null)
-        {
-            label.text = value;
-        }
     }
 
     #endregion Private Methods

@@ -15,29 +15,10 @@ public class UIPaletteButton : UIButton
     //--------------------------------------------------------
     //							Functions
     //--------------------------------------------------------
-    /// <summary>
-    /// A null palette keeps the current colours; unassigned images are skipped.
-    /// </summary>
     public void SetPalette(WorldPaletteData palette)
     {
-        if (palette == null)
-        {
-            return;
-        }
-
-        if (m_BackImage != null)
-        {
-            m_BackImage.color = palette.ButtonBackColor;
-        }
-
-        if (m_FrontImage != null)
-        {
-            m_FrontImage.color = palette.ButtonFrontColor;
-        }
-
-        if (m_IconImage != null)
-        {
-            m_IconImage.color = palette.ButtonIconColor;
-        }
+        m_BackImage.color = palette.ButtonBackColor;
+        m_FrontImage.color = palette.ButtonFrontColor;
+        m_IconImage.color = palette.ButtonIconColor;
     }
 }

@@ -74,8 +74,7 @@ public class UITopPanel : AUIPanel
     private void RefreshUndoInteractable()
     {
         // Undo is only offered while there is a move to take back
-        bool canUndo = m_LevelMgr != null && m_LevelMgr.CurrentUndoStack != null
-                       && m_LevelMgr.CurrentUndoStack.Count > 0;
+        bool canUndo = m_LevelMgr.CurrentUndoStack != null && m_LevelMgr.CurrentUndoStack.Count > 0;
         m_UndoView.SetInteractable(canUndo);
     }
 

@@ -54,17 +54,14 @@ public class UITouchMarkerWidget : CachedMonoBehaviour
     {
         m_CanLaunch = canLaunch;
 
-        RectTransform arrow = m_Arrow.transform as RectTransform;
-        if (arrow != null)
-        {
-            Vector2 flatDelta = delta;
-            float angle = Mathf.Atan2(flatDelta.y, flatDelta.x) * Mathf.Rad2Deg;
-            arrow.localRotation = Quaternion.Euler(0, 0, angle);
+        RectTransform arrow = (RectTransform)m_Arrow.transform;
+        Vector2 flatDelta = delta;
+        float angle = Mathf.Atan2(flatDelta.y, flatDelta.x) * Mathf.Rad2Deg;
+        arrow.localRotation = Quaternion.Euler(0, 0, angle);
 
-            Vector2 size = arrow.sizeDelta;
-            size.x = Mathf.Min(flatDelta.magnitude, m_MaxArrowLength);
-            arrow.sizeDelta = size;
-        }
+        Vector2 size = arrow.sizeDelta;
+        size.x = Mathf.Min(flatDelta.magnitude, m_MaxArrowLength);
+        arrow.sizeDelta = size;
 
         UpdateColor();
     }

@@ -33,19 +33,13 @@ public class UITransitionPanel : AUIPanel
         IsTransitioning = true;
 
         SetColor(color);
-        if (m_Wipe != null)
-        {
-            m_Wipe.transform.position = position;
-        }
+        m_Wipe.transform.position = position;
         UpdateWipe(0f);
     }
 
     public void SetColor(Color color)
     {
-        if (m_Wipe != null)
-        {
-            m_Wipe.color = color;
-        }
+        m_Wipe.color = color;
     }
 
     #endregion Public Methods
@@ -76,11 +70,8 @@ public class UITransitionPanel : AUIPanel
 
     private void UpdateWipe(float ratio)
     {
-        if (m_Wipe != null)
-        {
-            float coverage = m_IsShowing ? ratio : 1f - ratio;
-            m_Wipe.transform.localScale = Vector3.one * (coverage * m_CoverScale);
-        }
+        float coverage = m_IsShowing ? ratio : 1f - ratio;
+        m_Wipe.transform.localScale = Vector3.one * (coverage * m_CoverScale);
     }
 
     #endregion Private Methods

@@ -37,8 +37,7 @@ public class UITutorialPanel : AUIPanel
 
         if (window != null)
         {
-            Transform parent = (m_WindowContainer != null) ? m_WindowContainer : Transform;
-            m_CurrentWindow = Instantiate(window, parent);
+            m_CurrentWindow = Instantiate(window, m_WindowContainer);
             m_CurrentWindow.gameObject.SetActive(true);
             m_CurrentWindow.Show(false);
         }
@@ -56,15 +55,12 @@ public class UITutorialPanel : AUIPanel
 
     public void SetUndoPanelVisibility(bool set)
     {
-        if (m_UndoHint != null)
+        // The text is read again on every showing so it follows the current language
+        if (set)
         {
-            // The text is read again on every showing so it follows the current language
-            if (set)
-            {
-                m_UndoHint.text = LocalizationManager.GetText(UNDO_HINT_KEY);
-            }
-
-            m_UndoHint.gameObject.SetActive(set);
+            m_UndoHint.text = LocalizationManager.GetText(UNDO_HINT_KEY);
         }
+
+        m_UndoHint.gameObject.SetActive(set);
     }
 }

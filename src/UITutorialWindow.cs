@@ -19,7 +19,7 @@ public class UITutorialWindow : AUIBehaviour
         base.Awake();
 
         // An empty key keeps the text the window was made with
-        if (m_Text != null && !string.IsNullOrEmpty(m_TextKey))
+        if (!string.IsNullOrEmpty(m_TextKey))
         {
             m_Text.text = LocalizationManager.GetText(m_TextKey);
         }

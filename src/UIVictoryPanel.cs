@@ -43,8 +43,6 @@ public class UIVictoryPanel : AUIPanel
         m_Binder.Bind(m_LevelSelectButton.OnClicked, HandleLevelSelectClicked);
         m_Binder.Bind(m_NextWorldButton.OnClicked, HandleNextWorldClicked);
         m_Binder.Bind(m_CreditsButton.OnClicked, HandleCreditsClicked);
-
-        ResetElementVisibility();
     }
 
     public override void Uninitialize()
@@ -100,7 +98,6 @@ public class UIVictoryPanel : AUIPanel
                 button.Initialize();
                 button.SetLevel(level);
                 button.OnLevelRequested.Bind(HandleLevelRequested);
-                button.gameObject.name = level.GetDisplayName();
                 button.gameObject.SetActive(true);
 
                 m_LevelButtons.Add(button);
@@ -146,10 +143,7 @@ public class UIVictoryPanel : AUIPanel
     {
         for (int i = 0; i < m_LevelButtons.Count; i++)
         {
-            if (m_LevelButtons[i] != null)
-            {
-                Destroy(m_LevelButtons[i].gameObject);
-            }
+            Destroy(m_LevelButtons[i].gameObject);
         }
 
         m_LevelButtons.Clear();

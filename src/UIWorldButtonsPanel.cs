@@ -37,10 +37,7 @@ public class UIWorldButtonsPanel : MonoBehaviour
     /// </summary>
     public void LoadWorlds(LevelSelectData data)
     {
-        if (data.Worlds.Count > 0)
-        {
-            ShowWorld(data.Worlds[0]);
-        }
+        RequestWorld(data.Worlds[0], false);
     }
 
     /// <summary>
@@ -48,27 +45,15 @@ public class UIWorldButtonsPanel : MonoBehaviour
     /// </summary>
     public void RequestWorld(WorldData world, bool callback)
     {
-        ShowWorld(world);
+        CurrentWorld = world;
+
+        // World names may be localization keys; a name that is no key shows as is.
+        m_WorldName.SetText(world.Name, true);
+        m_CompletedIcon.SetActive(world.AreAllLevelsCompleted());
 
         if (callback)
         {
             OnWorldRequested.Invoke(world);
-        }
-    }
-
-    private void ShowWorld(WorldData world)
-    {
-        CurrentWorld = world;
-
-        if (m_WorldName != null)
-        {
-            // World names may be localization keys; a name that is no key shows as is.
-            m_WorldName.SetText(world.Name, true);
-        }
-
-        if (m_CompletedIcon != null)
-        {
-            m_CompletedIcon.SetActive(world.AreAllLevelsCompleted());
         }
     }
 

@@ -9,9 +9,6 @@ namespace LSTools
 
         protected readonly AEventBinder m_Binder = new AEventBinder();
 
-        protected override void HandleInitialization()
-        { }
-
         /// <summary>
         /// Drops the bindings and leaves the current state.
         /// </summary>

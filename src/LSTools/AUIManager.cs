@@ -11,9 +11,6 @@ namespace LSTools
 
         private readonly List<AUIPanel> m_Panels = new List<AUIPanel>();
 
-        protected override void HandleInitialization()
-        { }
-
         protected override void HandleUninitialization()
         {
             for (int i = m_Panels.Count - 1; i >= 0; i--)

@@ -9,11 +9,8 @@ namespace LSTools
     [AttributeUsage(AttributeTargets.Field)]
     public class ConditionalAttribute : PropertyAttribute
     {
-        public readonly string FieldName;
-
         public ConditionalAttribute(string fieldName)
         {
-            FieldName = fieldName;
         }
     }
 }

@@ -38,10 +38,7 @@ namespace LSTools
                 FindReferences();
             }
 
-            if (m_Button != null)
-            {
-                m_Button.interactable = set;
-            }
+            m_Button.interactable = set;
         }
 
         public virtual void OnPointerEnter(PointerEventData eventData)

@@ -3,7 +3,6 @@
 // scripts make.
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text.Json;
 using UnityEngine;
 
@@ -29,12 +28,10 @@ public class ES3File
 
     public ES3Settings settings;
 
-    public ES3File(string filePath) : this(filePath, null) { }
-
-    public ES3File(string filePath, ES3Settings settings)
+    public ES3File(string filePath)
     {
-        this.settings = new ES3Settings(filePath);
-        string fullPath = this.settings.FullPath;
+        settings = new ES3Settings(filePath);
+        string fullPath = settings.FullPath;
         if (File.Exists(fullPath))
             Read(File.ReadAllBytes(fullPath));
     }
@@ -46,10 +43,6 @@ public class ES3File
 
     public bool KeyExists(string key) => m_Keys.ContainsKey(key);
 
-    public void DeleteKey(string key) => m_Keys.Remove(key);
-
-    public string[] GetKeys() => m_Keys.Keys.ToArray();
-
     public void Clear() => m_Keys.Clear();
 
     /// <summary>Writes the keys to the file.</summary>
@@ -58,13 +51,11 @@ public class ES3File
     /// <summary>The file's contents as they are in memory (what Sync writes).</summary>
     public byte[] LoadRawBytes() => JsonSerializer.SerializeToUtf8Bytes(m_Keys);
 
-    /// <summary>Writes raw file contents to the file of <paramref name="settings"/> (this one by default) and takes them as this file's keys when it is this file.</summary>
-    public void SaveRaw(byte[] bytes, ES3Settings settings = null)
+    /// <summary>Writes raw file contents to the file of <paramref name="settings"/> (this file's, as the game passes) and takes them as this file's keys.</summary>
+    public void SaveRaw(byte[] bytes, ES3Settings settings)
     {
-        string fullPath = (settings ?? this.settings).FullPath;
-        Write(fullPath, bytes);
-        if (Path.GetFullPath(fullPath) == Path.GetFullPath(this.settings.FullPath))
-            Read(bytes);
+        Write(settings.FullPath, bytes);
+        Read(bytes);
     }
 
     private void Read(byte[] bytes)

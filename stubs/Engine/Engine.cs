@@ -17,6 +17,7 @@ namespace UnityEngine.StandIn
     public static partial class Engine
     {
         const float FrameTime = 1f / 60f;
+        const float FixedTime = 0.02f;
 
         internal static readonly List<GameObject> s_GameObjects = new List<GameObject>();
         internal static readonly List<Component> s_Components = new List<Component>();
@@ -51,10 +52,7 @@ namespace UnityEngine.StandIn
         internal static AsyncOperation QueueLoad(int index)
         {
             var op = new AsyncOperation();
-            if (index < 0 || index >= s_Scenes.Count)
-                Debug.LogError("Scene with build index " + index + " couldn't be loaded because it has not been registered.");
-            else
-                s_PendingLoads.Add((index, op));
+            s_PendingLoads.Add((index, op));
             return op;
         }
 
@@ -81,9 +79,7 @@ namespace UnityEngine.StandIn
         public static void Frame()
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = FrameTime;
-            Time.deltaTime = FrameTime * Time.timeScale;
-            Time.s_UnscaledTime += FrameTime;
+            Time.deltaTime = FrameTime;
             Time.s_Time += Time.deltaTime;
 
             var loads = s_PendingLoads.ToArray();
@@ -101,10 +97,10 @@ namespace UnityEngine.StandIn
             }
 
             float delta = Time.deltaTime;
-            while (s_FixedTime + Time.fixedDeltaTime <= Time.s_Time + 1e-6)
+            while (s_FixedTime + FixedTime <= Time.s_Time + 1e-6)
             {
-                s_FixedTime += Time.fixedDeltaTime;
-                Time.deltaTime = Time.fixedDeltaTime;
+                s_FixedTime += FixedTime;
+                Time.deltaTime = FixedTime;
                 SendAll(Message.FixedUpdate);
             }
             Time.deltaTime = delta;
@@ -249,7 +245,7 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>Destroys at once: a GameObject with its components and children (OnDisable, then OnDestroy for
-        /// awoken components), a single component, or a ScriptableObject.</summary>
+        /// awoken components), or a single component.</summary>
         internal static void DestroyNow(Object obj)
         {
             if (obj == null || obj.m_Destroying) return;
@@ -263,18 +259,9 @@ namespace UnityEngine.StandIn
                     go.transform.m_Parent = null;
                     go.m_Destroyed = true;
                     break;
-                case Transform _:
-                    Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-                    break;
                 case Component c:
                     DestroyComponent(c);
                     c.gameObject.m_Components.Remove(c);
-                    break;
-                default:
-                    obj.m_Destroying = true;
-                    Send(obj, Message.OnDisable);
-                    Send(obj, Message.OnDestroy);
-                    obj.m_Destroyed = true;
                     break;
             }
         }

@@ -31,10 +31,6 @@ namespace Rewired
         internal readonly HashSet<string> m_ButtonsDown = new HashSet<string>();
         internal readonly Dictionary<string, float> m_Axes = new Dictionary<string, float>();
 
-        internal Player(int id) { this.id = id; }
-
-        internal int id { get; }
-
         public bool GetButtonDown(string actionName) => m_ButtonsDown.Contains(actionName);
 
         // A press lasts one frame, so it repeats only on the frame it goes down.
@@ -59,9 +55,9 @@ namespace Rewired
 
         public sealed class PlayerHelper
         {
-            private readonly Player m_Player = new Player(0);
+            private readonly Player m_Player = new Player();
 
-            public Player GetPlayer(int playerId) => playerId == m_Player.id ? m_Player : null;
+            public Player GetPlayer(int playerId) => m_Player;
         }
 
         public sealed class ControllerHelper
@@ -83,7 +79,7 @@ namespace Rewired
 
             public void AddLastActiveControllerChangedDelegate(ActiveControllerChangedDelegate d)
             {
-                if (d != null) m_Delegates.Add(d);
+                m_Delegates.Add(d);
             }
 
             /// <summary>Makes the controller of this type the last active one; a change calls the delegates.</summary>

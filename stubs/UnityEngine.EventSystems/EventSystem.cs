@@ -7,7 +7,6 @@ namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler { }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
     public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
@@ -17,9 +16,7 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        protected readonly EventSystem m_EventSystem;
-
-        public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData
@@ -49,11 +46,6 @@ namespace UnityEngine.EventSystems
             if (ReferenceEquals(current, this)) current = null;
         }
 
-        private void OnDestroy()
-        {
-            if (ReferenceEquals(current, this)) current = null;
-        }
-
         public void SetSelectedGameObject(GameObject selected)
         {
             // A handler that selects again while the selection changes is ignored, as in Unity.
@@ -69,10 +61,10 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>Calls <paramref name="call"/> on every active and enabled component of <paramref name="target"/> that implements T.</summary>
-        internal static bool Execute<T>(GameObject target, Action<T> call) where T : class, IEventSystemHandler
+        internal static void Execute<T>(GameObject target, Action<T> call) where T : class, IEventSystemHandler
         {
             if (target == null || !target.activeInHierarchy)
-                return false;
+                return;
 
             List<T> handlers = new List<T>();
             foreach (Component component in target.GetComponents<Component>())
@@ -83,7 +75,6 @@ namespace UnityEngine.EventSystems
 
             foreach (T handler in handlers)
                 call(handler);
-            return handlers.Count > 0;
         }
     }
 }

@@ -7,17 +7,9 @@ namespace UnityEngine
 {
     public sealed class Shader : Object
     {
-        private static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
-
         private Shader() { }
 
-        /// <summary>One shader object per name.</summary>
-        public static Shader Find(string name)
-        {
-            if (!s_Shaders.TryGetValue(name, out Shader shader))
-                s_Shaders[name] = shader = new Shader { name = name };
-            return shader;
-        }
+        public static Shader Find(string name) => new Shader { name = name };
     }
 
     public class Material : Object
@@ -27,20 +19,17 @@ namespace UnityEngine
 
         public Material(Shader shader)
         {
-            this.shader = shader;
-            name = shader != null ? shader.name : string.Empty;
+            name = shader.name;
         }
 
         public Material(Material source)
         {
-            shader = source.shader;
             name = source.name;
             mainTextureOffset = source.mainTextureOffset;
             foreach (KeyValuePair<string, Color> pair in source.m_Colors)
                 m_Colors[pair.Key] = pair.Value;
         }
 
-        public Shader shader { get; set; }
         public Vector2 mainTextureOffset { get; set; }
 
         public Color color
@@ -54,19 +43,7 @@ namespace UnityEngine
         public Color GetColor(string name) => m_Colors.TryGetValue(name, out Color value) ? value : Color.white;
     }
 
-    public class Texture : Object { }
-
-    public class Texture2D : Texture
-    {
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
-
-        public int width { get; }
-        public int height { get; }
-    }
+    public class Texture2D : Object { }
 
     public sealed class Sprite : Object { }
 
@@ -113,10 +90,8 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         [SerializeField] private Color m_BackgroundColor = Color.black;
-        [SerializeField] private float m_OrthographicSize = 5f;
 
         public Color backgroundColor { get => m_BackgroundColor; set => m_BackgroundColor = value; }
-        public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
 
         /// <summary>The first active and enabled camera.</summary>
         public static Camera main => StandIn.Engine.FindActive<Camera>();
@@ -127,12 +102,10 @@ namespace UnityEngine
     {
         [SerializeField] private float m_Alpha = 1f;
         [SerializeField] private bool m_Interactable = true;
-        [SerializeField] private bool m_BlocksRaycasts = true;
         [SerializeField] private bool m_IgnoreParentGroups;
 
         public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public bool blocksRaycasts { get => m_BlocksRaycasts; set => m_BlocksRaycasts = value; }
         public bool ignoreParentGroups { get => m_IgnoreParentGroups; set => m_IgnoreParentGroups = value; }
     }
 

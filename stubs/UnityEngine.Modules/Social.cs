@@ -18,7 +18,6 @@ namespace UnityEngine
                 s_Unlocked.Add(achievementID);
                 Console.WriteLine("[achievement] " + achievementID);
             }
-            callback?.Invoke(true);
         }
 
         public static void ShowAchievementsUI()

@@ -31,21 +31,10 @@ namespace UnityEngine
         static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
         static readonly Dictionary<Type, bool> s_Plain = new Dictionary<Type, bool>();
 
-        public static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
+        public static Object Clone(Object original, Transform parent)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            if (original is ScriptableObject so)
-            {
-                var copy = (ScriptableObject)Activator.CreateInstance(so.GetType(), true);
-                map[so] = copy;
-                CopyFields(so, copy, map, 0);
-                copy.m_Name = so.m_Name + "(Clone)";
-                Engine.Send(copy, Engine.Message.Awake);
-                Engine.Send(copy, Engine.Message.OnEnable);
-                return copy;
-            }
-
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             GameObject root;
             Engine.s_Cloning++;
@@ -57,21 +46,12 @@ namespace UnityEngine
                 root.m_Name = source.m_Name + "(Clone)";
                 Transform t = root.transform;
                 if (parent != null)
-                {
                     t.SetParent(parent, false);
-                    if (worldPositionStays)
-                    {
-                        t.position = source.transform.position;
-                        t.rotation = source.transform.rotation;
-                    }
-                }
                 else
                 {
                     t.m_LocalPosition = source.transform.position;
                     t.m_LocalRotation = source.transform.rotation;
                 }
-                if (position.HasValue) t.position = position.Value;
-                if (rotation.HasValue) t.rotation = rotation.Value;
             }
             finally
             {

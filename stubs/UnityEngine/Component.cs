@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine.Component, Behaviour and MonoBehaviour, written for this project.
 // Engine (UnityEngine.StandIn) sends the messages (Awake, OnEnable, Start, Update, ...) and resumes the coroutines.
-using System;
 using System.Collections;
 using UnityEngine.StandIn;
 
@@ -20,11 +19,6 @@ namespace UnityEngine
         public Transform transform => m_GameObject.transform;
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
     }
 
     public class Behaviour : Component
@@ -67,12 +61,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Engine.s_Coroutines)
-                if (c.m_Owner == this && c.m_Stack.Contains(routine)) c.Stop();
-        }
 
         public void StopAllCoroutines()
         {

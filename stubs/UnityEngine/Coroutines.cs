@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.YieldInstruction, Coroutine, WaitForSeconds, WaitUntil, WaitWhile and AsyncOperation,
+// Stand-in for Unity's UnityEngine.YieldInstruction, Coroutine, WaitForSeconds, WaitUntil and AsyncOperation,
 // written for this project. MonoBehaviour.StartCoroutine creates a Coroutine; Engine.Frame() resumes it after Update.
 using System;
 using System.Collections;
@@ -23,18 +23,10 @@ namespace UnityEngine
         public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
     }
 
-    /// <summary>Waits while the predicate is true (checked once a frame after Update).</summary>
-    public sealed class WaitWhile : YieldInstruction
-    {
-        internal readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-    }
-
     /// <summary>A scene load; done when Engine.Frame() has built the scene.</summary>
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
     }
 
     /// <summary>A running coroutine: a stack of iterators (nested IEnumerators run inside it) and what it waits for.</summary>
@@ -65,7 +57,6 @@ namespace UnityEngine
             {
                 case WaitForSeconds _: return Time.s_Time + 1e-6 >= m_ResumeAt;
                 case WaitUntil w: return w.m_Predicate();
-                case WaitWhile w: return !w.m_Predicate();
                 case Coroutine c: return c.m_Done;
                 case AsyncOperation op: return op.isDone;
                 default: return true;

@@ -16,16 +16,14 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
 
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             m_Name = name;
             Engine.s_GameObjects.Add(this);
             m_Transform = (Transform)Attach(typeof(Transform));
-            foreach (Type t in components) AddComponent(t);
         }
 
         public Transform transform => m_Transform;
-        public GameObject gameObject => this;
         public bool activeSelf => m_ActiveSelf;
 
         public bool activeInHierarchy
@@ -83,33 +81,6 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => m_Components.FirstOrDefault(c => !c.m_Destroyed && type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => m_Components.Where(c => !c.m_Destroyed).OfType<T>().ToArray();
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-
-        /// <summary>Components of the type on this object and its descendants, depth first (active objects only unless asked).</summary>
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var found = new List<T>();
-            Collect(this, includeInactive, found);
-            return found.ToArray();
-        }
-
-        static void Collect<T>(GameObject go, bool includeInactive, List<T> found)
-        {
-            if (!includeInactive && !go.activeInHierarchy) return;
-            found.AddRange(go.GetComponents<T>());
-            foreach (Transform child in go.m_Transform.m_Children) Collect(child.gameObject, includeInactive, found);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
 
         #endregion
     }

@@ -9,12 +9,9 @@ namespace UnityEngine
 {
     public class Object
     {
-        static int s_NextId;
-
         internal string m_Name = "";
         internal bool m_Destroyed;
         internal bool m_Destroying;
-        readonly int m_InstanceId = ++s_NextId;
 
         /// <summary>The object that holds the name (a component shares its GameObject's).</summary>
         internal virtual Object NameHolder => this;
@@ -25,8 +22,6 @@ namespace UnityEngine
             set { NameHolder.m_Name = value; }
         }
 
-        public int GetInstanceID() => m_InstanceId;
-
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.m_Destroyed;
 
         public static bool operator ==(Object a, Object b)
@@ -36,23 +31,14 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsNull(o);
 
         public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
-        public override int GetHashCode() => m_InstanceId;
-        public override string ToString() => name + " (" + GetType().FullName + ")";
+        public override int GetHashCode() => base.GetHashCode();
 
         #region Create / destroy
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            (T)Cloner.Clone(original, parent, worldPositionStays, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Cloner.Clone(original, null, false, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Cloner.Clone(original, parent, false, position, rotation);
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent);
 
         /// <summary>Destroys the object at the end of the frame (a GameObject with its children and components).</summary>
         public static void Destroy(Object obj) { Engine.QueueDestroy(obj); }
@@ -72,7 +58,6 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
 
         /// <summary>Live GameObjects or components of the type on GameObjects active in the hierarchy.</summary>
         public static Object[] FindObjectsOfType(Type type)

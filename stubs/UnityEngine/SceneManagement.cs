@@ -8,7 +8,6 @@ namespace UnityEngine.SceneManagement
     public enum LoadSceneMode
     {
         Single,
-        Additive,
     }
 
     public struct Scene
@@ -17,7 +16,6 @@ namespace UnityEngine.SceneManagement
 
         public string name { get; }
         public int buildIndex { get; }
-        public bool IsValid() => buildIndex >= 0;
     }
 
     public static class SceneManager
@@ -29,7 +27,6 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(int sceneBuildIndex) { Engine.QueueLoad(sceneBuildIndex); }
         public static void LoadScene(string sceneName) { Engine.QueueLoad(Engine.SceneIndex(sceneName)); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => Engine.QueueLoad(sceneBuildIndex);
         public static AsyncOperation LoadSceneAsync(string sceneName) => Engine.QueueLoad(Engine.SceneIndex(sceneName));
     }
 }

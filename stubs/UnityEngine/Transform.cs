@@ -42,12 +42,6 @@ namespace UnityEngine
             set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         /// <summary>The product of the local scales up the chain (exact when no parent rotation skews it).</summary>
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
@@ -65,10 +59,6 @@ namespace UnityEngine
         }
 
         static float Div(float a, float b) => b == 0f ? 0f : a / b;
-
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 forward => rotation * Vector3.forward;
 
         #endregion
 
@@ -107,17 +97,12 @@ namespace UnityEngine
             Engine.Refresh(gameObject);
         }
 
-        public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-
         public void SetSiblingIndex(int index)
         {
             if (m_Parent == null) return;
             m_Parent.m_Children.Remove(this);
             m_Parent.m_Children.Insert(Mathf.Clamp(index, 0, m_Parent.m_Children.Count), this);
         }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         /// <summary>The descendant at the path of child names ("a/b"), or null.</summary>
         public Transform Find(string path)
@@ -129,13 +114,6 @@ namespace UnityEngine
                 if (t == null) return null;
             }
             return t;
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-                if (t == p) return true;
-            return false;
         }
 
         public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
