@@ -52,7 +52,7 @@ static class Data
         Set(Ball, "m_Renderers", List(Make<SpriteRenderer>("Sprite", Ball.transform.Find("BallSprites"))));
 
         WorldPaletteData meadow = Palette("Meadow", new Color(0.86f, 0.98f, 0.93f), new Color(0.3f, 0.8f, 0.3f));
-        WorldPaletteData peaks = Palette("Peaks", new Color(0.83f, 0.9f, 1f), new Color(0.85f, 0.85f, 0.9f));
+        WorldPaletteData hills = Palette("Hills", new Color(0.83f, 0.9f, 1f), new Color(0.85f, 0.85f, 0.9f));
 
         // Type ids: 0 grass, 1 start, 2 end, 3 void, 4 water, 5 sand, 6 quicksand, 7 ice, 8 broken ice, 9 conveyor,
         // 10 diagonal, 11 diagonal ice, 12 hole, 13 portal, 14 ramp, 15 spring. Cells: "type,elevation,direction,additional".
@@ -60,8 +60,8 @@ static class Data
         LevelData l12 = Level("Meadow2", "0;0;0;2;0\n1;4;4;5;4\n0;0;0;0;0", "3,1;1,0");
         LevelData l13 = Level("Meadow3", "1;0;12;10,0,NE;0\n0;0;0;0;0\n0;0;0;7;0\n0;0;0;2;0", "0,1;2,2");
         LevelData l14 = Level("MeadowBonus", "6;0;0;6;15;4;2\n0;0;9,0,NE;0;0;4;0\n1;0;9,0,NE;0;0;0;0", "0,2;0,4");
-        LevelData l21 = Level("Peaks1", "0;0;0;0;0;2\n1;0;14,1,SE;4;8;11,0,SE\n0;0;0;0;0;0", "0,4;0,5");
-        LevelData l22 = Level("Peaks2", "0;0;4;0;0;0\n1;13,0,NW,1;4;13,0,NW,1;0;2\n0;0;4;0;0;0", "0,3;1,2");
+        LevelData l21 = Level("Hills1", "0;0;0;0;0;2\n1;0;14,1,SE;4;8;11,0,SE\n0;0;0;0;0;0", "0,4;0,5");
+        LevelData l22 = Level("Hills2", "0;0;4;0;0;0\n1;13,0,NW,1;4;13,0,NW,1;0;2\n0;0;4;0;0;0", "0,3;1,2");
         Special = Level("CreditsLevel", "0;0;0;0;0\n1;0;15;4;2\n0;0;0;0;0", "0,4");
         Startup = l11;
 
@@ -72,12 +72,12 @@ static class Data
         l21.UnlockRequiredLevels = List(l11, l12, l13);
         Special.IsAlwaysUnlocked = true;
         Special.OverrideLevelName = "Special";
-        Special.OverridePalette = peaks;
+        Special.OverridePalette = hills;
         Special.UnlockAchievementName = "ach_credits";
         Special.UnlockAchievementAfterCompletion = true;
 
         Select = Asset<LevelSelectData>("LevelSelect");
-        Select.Worlds = List(World("Meadow", 1, meadow, List(l11, l12, l13), List(l14)), World("Peaks", 2, peaks, List(l21, l22), List<LevelData>()));
+        Select.Worlds = List(World("Meadow", 1, meadow, List(l11, l12, l13), List(l14)), World("Hills", 2, hills, List(l21, l22), List<LevelData>()));
         Levels = Asset<LevelList>("LevelList");
         Levels.Levels = List(l11, l12, l13, l14, l21, l22, Special);
 

@@ -50,7 +50,7 @@ public class JobTests : Harness
         Assert.Contains("Label \"1-1 (completed)\"", output);
         Assert.Contains("Label \"1-2 (open)\"", output);
         Assert.Contains("Label \"1-3 (locked)\"", output);
-        Assert.Contains("WorldName \"Peaks\"", output);
+        Assert.Contains("WorldName \"Hills\"", output);
         Assert.Contains("[sfx] ButtonInvalid", output);
         Assert.Equal("init menu game", Scenes(output));
         Assert.Equal("Meadow2", LevelName);
@@ -112,7 +112,7 @@ public class JobTests : Harness
 
     [Theory]
     [InlineData("1-4", "MeadowBonus")]
-    [InlineData("NextWorldButton", "Peaks1")]
+    [InlineData("NextWorldButton", "Hills1")]
     public void TheVictoryPanelOpensTheBonusLevelOrTheNextWorld(string button, string level)
     {
         string output = Play(SolveWorld1 + "; dump VictoryPanel; click " + button + "; wait 4");
