@@ -1,5 +1,6 @@
 /// <summary>
-/// Menu states sit below 100, loading is at 100, play states are 120-125 and unloading is 190.
+/// Menu states sit below 100, loading is at 100, play states are 120-125, unloading is 190, and
+/// Restart (126) is the id gameplay checks before restarting, which no state holds.
 /// </summary>
 public enum EGameStateID
 {

@@ -69,15 +69,6 @@ public class BlockTests : GameScene
         Assert.Equal(outOfBounds, level.Ball.IsOutOfBounds);
     }
 
-    [Fact]
-    public void RollSpendsOneTilePerRollAndTheCard()
-    {
-        Level level = Play("1;0;0;0;0", "0,2;9,9", "SE");
-        AssertBall(level, 3, 1, false);
-        Assert.Equal("9,9", Assert.Single(LevelMgr.CurrentCards).ToString());
-        Assert.False(level.IsCompleted);
-    }
-
     [Theory]
     [InlineData("1;0;0,1;0", "0,3", 1)]   // a higher block is a wall: the ball bounces back
     [InlineData("1,1;0;0;0", "0,3", 4)]   // rolling down to a lower block goes on

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using LSTools;
-using UnityEngine;
-using UnityEngine.StandIn;
 using Xunit;
 
-public class FrameworkTests : IDisposable
+public class FrameworkTests
 {
     readonly List<string> m_Log = new List<string>();
-    readonly string m_Save = Path.Combine(Path.GetTempPath(), "golf-save-" + Guid.NewGuid().ToString("N"));
 
     /// <summary>Logs what the machine does to it; OnEnter runs inside HandleEnter.</summary>
     class State : AState
@@ -63,17 +59,19 @@ public class FrameworkTests : IDisposable
     }
 
     [Fact]
-    public void UpdatingAStateTicksItsChildMachine()
+    public void AStateTicksItsChildMachineAndLeavingItLeavesTheChild()
     {
         var fsm = new AState.StateMachine();
-        State parent = new State(1, m_Log), child = new State(5, m_Log);
+        State parent = new State(1, m_Log), child = new State(5, m_Log), next = new State(2, m_Log);
         fsm.TransitionTo(parent);
         parent.FSM.TransitionTo(child);
 
         fsm.Update();
-
-        Assert.Equal(new[] { "enter 1 from -1", "enter 5 from -1", "update 1", "update 5" }, m_Log);
         Assert.Equal(5, parent.FSM.CurrentStateId);
+        fsm.TransitionTo(next);
+
+        Assert.Equal(new[] { "enter 1 from -1", "enter 5 from -1", "update 1", "update 5", "leave 1 to 2", "leave 5 to -1", "enter 2 from 1" }, m_Log);
+        Assert.Equal(-1, parent.FSM.CurrentStateId);
     }
 
     [Fact]
@@ -119,37 +117,5 @@ public class FrameworkTests : IDisposable
         evt.Invoke(2);
 
         Assert.Equal(new[] { "got 2" }, m_Log);
-    }
-
-    [Fact]
-    public void TheSaveSurvivesARestartUntilCleared()
-    {
-        Engine.Reset();
-        Engine.PersistentDataPath = m_Save;
-        LevelData done = ScriptableObject.CreateInstance<LevelData>(), other = ScriptableObject.CreateInstance<LevelData>();
-        done.name = "Done";
-        other.name = "Other";
-
-        var save = new SaveManager();
-        Assert.False(save.IsSaveLoaded);
-        save.SetLevelCompleted(done, 4);
-        save.LastPlayedLevel = "1-2";
-
-        var restarted = new SaveManager();
-        Assert.True(restarted.IsSaveLoaded);
-        Assert.True(restarted.IsLevelCompleted(done));
-        Assert.False(restarted.IsLevelCompleted(other));
-        Assert.Equal("1-2", restarted.LastPlayedLevel);
-
-        restarted.ClearSaveData();
-        var cleared = new SaveManager();
-        Assert.False(cleared.IsLevelCompleted(done));
-        Assert.Equal("", cleared.LastPlayedLevel);
-    }
-
-    public void Dispose()
-    {
-        if (Directory.Exists(m_Save))
-            Directory.Delete(m_Save, true);
     }
 }

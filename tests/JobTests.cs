@@ -131,6 +131,14 @@ public class JobTests : Harness
     }
 
     [Fact]
+    public void AFinishedWorldsAchievementIsListedInTheMenu()
+    {
+        string output = Play(SolveWorld1 + "; click LevelSelectButton; wait 4; press act_Select; wait 1");
+        Assert.Contains("[achievement] ACHIEVEMENT_ID_W1END", output);
+        Assert.Contains("[achievements] ACHIEVEMENT_ID_W1END", output.Split("[scene] menu")[1]);
+    }
+
+    [Fact]
     public void TheLastWorldsVictoryPanelOpensTheCredits()
     {
         string output = Play(SolveWorld1 + "; click NextWorldButton; wait 3; " +
@@ -172,7 +180,9 @@ public class JobTests : Harness
         Assert.True(Golf.Save.IsLevelCompleted(Data.Startup));
         Assert.Equal((int)EGameStateID.MenuOptions, MenuState);
 
-        string output = Play(Ask + "click YesButton; wait 3; dump 1-1");
+        string output = Play(Ask + "press act_Settings; wait 1; dump ClearSavePanel; click Options; wait 1; " +
+            "click ClearSaveButton; wait 1; click YesButton; wait 3; dump 1-1");
+        Assert.Contains("error: dump ClearSavePanel", output);
         Assert.Equal("init menu menu", Scenes(output));
         Assert.Contains("Label \"1-1 (open)\"", output);
         Assert.Equal("{}", SaveText);

@@ -29,7 +29,8 @@ namespace LSTools
 
         /// <summary>
         /// Holds states and the current one. The next state is made current before it is entered,
-        /// so a transition or reset started from its HandleEnter is the one that stays.
+        /// so a transition or reset started from its HandleEnter is the one that stays. A state that
+        /// is left also leaves the current state of its own machine.
         /// </summary>
         public class StateMachine
         {
@@ -60,6 +61,7 @@ namespace LSTools
                 if (prevState != null)
                 {
                     prevState.HandleLeave(state);
+                    prevState.FSM.Reset();
                 }
 
                 m_CurrentState = state;
@@ -77,6 +79,7 @@ namespace LSTools
                 if (prevState != null)
                 {
                     prevState.HandleLeave(null);
+                    prevState.FSM.Reset();
                 }
             }
 
