@@ -9,7 +9,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start: plays the Unity player's part. Registers the scenes in build order, loads init, then runs frames and
-/// reads one command a line from standard input until its end or until the game quits.
+/// reads one command a line from standard input until its end or until the game quits. With --editor it builds the
+/// level editor instead of the scenes.
 /// </summary>
 static class Program
 {
@@ -17,12 +18,15 @@ static class Program
     {
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.PersistentDataPath = System.IO.Path.GetFullPath("save");
+        bool editor = false;
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--save" && i + 1 < args.Length)
                 Engine.PersistentDataPath = System.IO.Path.GetFullPath(args[++i]);
             else if (args[i] == "--portrait")
                 Screen.SetResolution(1080, 1920, true);
+            else if (args[i] == "--editor")
+                editor = true;
             else
                 Console.WriteLine("unknown option: " + args[i]);
         }
@@ -32,7 +36,10 @@ static class Program
         Engine.RegisterScene("menu", Scenes.Menu);
         Engine.RegisterScene("game", Scenes.Game);
         Engine.RegisterScene("credits", Scenes.Credits);
-        SceneManager.LoadScene("init");
+        if (editor)
+            Editor.Create();
+        else
+            SceneManager.LoadScene("init");
         Engine.Frame();
 
         string line;
@@ -86,7 +93,7 @@ static class Program
                 Engine.Select(selected);
                 break;
             default:
-                return false;
+                return Editor.Run(w);
         }
         Engine.Frame();
         return true;

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
@@ -9,17 +7,15 @@ using Xunit;
 /// Boots the example's game scene with a level made in the test (no border: the level manager adds the void one, so
 /// text cell (c, r) is block (c + 1, r + 1)) and plays shots with the keys a player uses.
 /// </summary>
-public abstract class GameScene : IDisposable
+public abstract class GameScene : Harness
 {
-    readonly string m_Save = Path.Combine(Path.GetTempPath(), "golf-rules-" + Guid.NewGuid().ToString("N"));
-
     protected static LevelManager LevelMgr => GolfManager.Instance.Game.LevelMgr;
 
     /// <summary>A fresh engine with the game scene loaded (a new save folder per test).</summary>
     protected void Boot()
     {
         Engine.Reset();
-        Engine.PersistentDataPath = m_Save;
+        Engine.PersistentDataPath = Save;
         Data.Create();
         Engine.RegisterScene("game", Scenes.Game);
         SceneManager.LoadScene("game");
@@ -51,13 +47,6 @@ public abstract class GameScene : IDisposable
             Engine.Run(3f);
         }
         return LevelMgr.CurrentLevel;
-    }
-
-    public void Dispose()
-    {
-        Engine.Reset();
-        if (Directory.Exists(m_Save))
-            Directory.Delete(m_Save, true);
     }
 }
 

@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System;
 using System.Linq;
 using GolfEditor;
 using UnityEngine;
@@ -6,10 +6,10 @@ using UnityEngine.StandIn;
 using Xunit;
 
 /// <summary>
-/// The level editor, hosted by the test as the Unity editor would: an editor object with the game's block list and a
-/// tile prefab (a TileElement with its renderer and direction sprite) under an inactive holder.
+/// The level editor as the start's --editor builds it (the game's block list, a tile prefab of a TileElement with its
+/// renderer and direction sprite), on a 2x3 grid of four slices a column.
 /// </summary>
-public class EditorTests
+public class EditorTests : GameScene
 {
     readonly GolfEditor.GolfEditor m_Editor;
 
@@ -17,23 +17,10 @@ public class EditorTests
     {
         Engine.Reset();
         Data.Create();
-        var holder = new GameObject("Prefabs");
-        holder.SetActive(false);
-        var tile = new GameObject("Tile");
-        tile.transform.SetParent(holder.transform, false);
-        TileElement element = tile.AddComponent<TileElement>();
-        element.renderer = tile.AddComponent<MeshRenderer>();
-        element.directionObj = new GameObject("Direction");
-        element.directionObj.AddComponent<SpriteRenderer>();
-        element.directionObj.transform.SetParent(tile.transform, false);
-
-        m_Editor = new GameObject("Editor").AddComponent<GolfEditor.GolfEditor>();
+        m_Editor = Editor.Create();
         m_Editor.gridSize = new Vector2(2, 3);
         m_Editor.maxDepth = -1;
         m_Editor.maxHeight = 3;
-        m_Editor.tilePrefab = tile;
-        m_Editor.blockList = Data.Blocks;
-        m_Editor.elements = new List<TileElement>();
     }
 
     TileRoot[] Columns => m_Editor.elements.Select(element => element.root).Distinct().ToArray();
@@ -80,12 +67,24 @@ public class EditorTests
     }
 
     [Fact]
-    public void CardsToStringJoinsTheCards()
+    public void AnEditorSessionWritesTextThatTheGameLoadsAsTheSameLevel()
     {
-        m_Editor.cards = new List<Card>();
-        Assert.Equal(string.Empty, m_Editor.CardsToString);
-        m_Editor.cards.Add(new Card(0, 0, 1));
-        m_Editor.cards.Add(new Card(1, 2, 2));
-        Assert.Equal("0,1;2,2", m_Editor.CardsToString);
+        string[] output = Play("grid 3 2 3; grid 4 3; tile 0 1 1; tile 3 1 2; tile 1 2 5 2; tile 2 0 14 1 SE; " +
+            "tile 4 0 2; tile 0 0 16; card 0 3; card 2 1; level", "--editor").Split('\n', StringSplitOptions.RemoveEmptyEntries);
+        Assert.StartsWith("error: tile 4 0 2", output[0]);
+        Assert.StartsWith("error: tile 0 0 16:", output[1]);
+        Assert.Equal(new[] { "0;5,2;0;0", "1;0;0;2", "0;0;14,1,SE;0", "0,3;2,1" }, output.Skip(2));
+
+        Load(string.Join("\n", output.Skip(2).Take(3)), output[5]);
+        ABlock[,] blocks = LevelMgr.CurrentLevel.Blocks;
+        Assert.Equal((6, 5), (blocks.GetLength(0), blocks.GetLength(1)));
+        Assert.IsType<StartBlock>(blocks[1, 2]);
+        Assert.IsType<EndBlock>(blocks[4, 2]);
+        Assert.IsType<SandBlock>(blocks[2, 1]);
+        Assert.Equal(2, blocks[2, 1].Data.Elevation);
+        Assert.IsType<RampBlock>(blocks[3, 3]);
+        Assert.Equal((1, EDirection.SE), (blocks[3, 3].Data.Elevation, blocks[3, 3].Data.Direction));
+        Assert.IsType<GrassBlock>(blocks[1, 1]);
+        Assert.Equal(new[] { "0,3", "2,1" }, LevelMgr.CurrentCards.Select(card => card.ToString()));
     }
 }
