@@ -62,7 +62,7 @@ public abstract class ACloudSaveManager
 			// successful load.
 			if (save.Length > 0)
 			{
-				file.SaveRaw(Encoding.ASCII.GetBytes(save), file.settings);
+				file.SaveRaw(data, file.settings);
 				file.Sync();
 			}
 			else

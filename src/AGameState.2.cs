@@ -123,8 +123,8 @@ public class MenuLevelSelectState : AGameState
         ReInput.ControllerHelper controllers = ReInput.controllers;
         if (controllers != null)
         {
-            // Registered on every entry. Calling it right away applies the navigation mode for the
-            // current device without waiting for a change.
+            // Registered on every entry and removed on leaving. Calling it right away applies the
+            // navigation mode for the current device without waiting for a change.
             controllers.AddLastActiveControllerChangedDelegate(HandleInputSourceChanged);
             HandleInputSourceChanged(controllers.GetLastActiveController());
         }
@@ -143,6 +143,10 @@ public class MenuLevelSelectState : AGameState
             m_Panel.Hide(false, true);
         }
         m_ShouldHidePanel = true;
+        if (ReInput.controllers != null)
+        {
+            ReInput.controllers.RemoveLastActiveControllerChangedDelegate(HandleInputSourceChanged);
+        }
         
         base.HandleLeave(nextState);
     }
@@ -439,7 +443,10 @@ public class MenuOtherGamesState : AGameState
 
     protected override void HandleLeave(AState nextState)
     {
-        m_Panel.Hide(false, true);
+        if (m_Panel != null)
+        {
+            m_Panel.Hide(false, true);
+        }
         
         base.HandleLeave(nextState);
     }
@@ -518,7 +525,10 @@ public class MenuQuitConfirmState : AGameState
 
     protected override void HandleLeave(AState nextState)
     {
-        m_Panel.Hide(false, true);
+        if (m_Panel != null)
+        {
+            m_Panel.Hide(false, true);
+        }
         
         base.HandleLeave(nextState);
     }

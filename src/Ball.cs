@@ -370,7 +370,7 @@ public class Ball : LSTools.CachedMonoBehaviour
 
     public void SetCurrentTerrainType(EBlockTerrainType type)
     {
-        SetCurrentTerrainType(EBlockTerrainType.None, -1, true);
+        SetCurrentTerrainType(type, -1, true);
     }
 
     public void SetCurrentTerrainType(EBlockTerrainType type, int air, bool isLanding)

@@ -18,13 +18,13 @@ public class BallAimVisual : LSTools.CachedMonoBehaviour
 
     protected virtual void Awake()
     {
+        FindReferences();
         // A material copy keeps the offset scrolling from changing the shared asset used by other
         // renderers.
         m_Material = new Material(m_Renderer.material);
         m_Renderer.material = m_Material;
 
         SetVisible(false);
-        FindReferences();
     }
 
     public void Update()

@@ -76,7 +76,8 @@ public class FadeAnimation : AUIBehaviour
         }
         if ( lvlMgr != null )
         {
-            WorldPaletteData palData = lvlMgr.CurrentLevel.Data.GetPalette();
+            LevelData lvlData = lvlMgr.CurrentLevel.Data;
+            WorldPaletteData palData = lvlData != null ? lvlData.GetPalette() : null;
             if ( palData != null )
             {
                 m_FullColor = palData.BackgroundColor;
@@ -99,18 +100,18 @@ public class FadeAnimation : AUIBehaviour
     /// </summary>
     public void StartFadeInAnimation()
     {
+        // Cancels any pending delayed fade-out so it cannot fire after this fade-in request.
+        if ( m_WaitingCoroutine != null )
+        {
+            StopCoroutine( m_WaitingCoroutine );
+        }
+
         if ( m_FadedIn )
         {
             return;
         }
 
         m_FadedIn = true;
-
-        // Cancels any pending delayed fade-out so it cannot fire after this fade-in begins.
-        if ( m_WaitingCoroutine != null )
-        {
-            StopCoroutine( m_WaitingCoroutine );
-        }
         
         m_FadedColor = m_DefaultFadedColor;
         m_FullColor = m_DefaultFullColor;
@@ -124,7 +125,7 @@ public class FadeAnimation : AUIBehaviour
         {
             LevelData lvlData = lvlMgr.CurrentLevel.Data;
 
-            WorldPaletteData palData = lvlMgr.CurrentLevel.Data.GetPalette();
+            WorldPaletteData palData = lvlData != null ? lvlData.GetPalette() : null;
             if ( lvlData != null && palData != null )
             {
                 m_FullColor = palData.BackgroundColor;

@@ -58,6 +58,9 @@ public class GolfManager : ASISingleton<GolfManager>
     {
         Initialize();
 
+        // Releases the replaced menu's quit binding, even when that menu was already destroyed.
+        m_Binder.Unbind();
+
         if (Menu != null)
         {
             Menu.Uninitialize();
@@ -67,8 +70,6 @@ public class GolfManager : ASISingleton<GolfManager>
 
         if (Menu != null)
         {
-            // The quit binding is added on each register and the binder isn't cleared here, so
-            // re-registering menus piles up bindings.
             m_Binder.Bind(Menu.OnQuitRequested, HandleQuitRequested);
             
             Menu.Initialize();

@@ -54,9 +54,10 @@ public class MenuClearSaveState : AGameState
 
     protected override void HandleLeave( AState nextState )
     {
-        // m_Panel is used without a null check here, so leaving after the null branch of
-        // HandleEnter would throw.
-        m_Panel.Hide( instantly: false, inheritParent: true );
+        if ( m_Panel != null )
+        {
+            m_Panel.Hide( instantly: false, inheritParent: true );
+        }
         base.HandleLeave( nextState );
     }
 

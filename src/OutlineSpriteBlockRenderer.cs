@@ -215,7 +215,7 @@ public class OutlineSpriteBlockRenderer : ASpriteBlockRenderer
     {
         EDirection relativeToBlockDirection = dir.GetRotatedDirection(m_Block.Data.Direction);
         ABlock cornerNeighbor = m_Block.GetNeighborBlock(relativeToBlockDirection);
-        if (cornerNeighbor.Data.Elevation > m_Block.Data.Elevation)
+        if (cornerNeighbor != null && cornerNeighbor.Data.Elevation > m_Block.Data.Elevation)
         {
             Vector3 localPosition = Transform.localPosition;
             localPosition.z = -localPosition.z;

@@ -170,8 +170,9 @@ public class UILevelSelectPanel : AUIPanel
             if (worldData != null)
             {
                 // Rounds the index down to the start of its group of three, e.g. index 7 becomes
-                // 6; if the new world has fewer levels the selection stays as it was.
-                int correspondingNewLevelButtonIndex = Mathf.FloorToInt(currentLevelButtonIndex / 3f) * 3;
+                // 6 and -1 (nothing selected) 0; if the new world has fewer levels the selection
+                // stays as it was.
+                int correspondingNewLevelButtonIndex = Mathf.FloorToInt(Mathf.Max(currentLevelButtonIndex, 0) / 3f) * 3;
 
                 if (worldData.Levels.Count > correspondingNewLevelButtonIndex)
                 {
@@ -205,7 +206,7 @@ public class UILevelSelectPanel : AUIPanel
             {
                 // Targets the last slot of the same group of three, e.g. index 4 becomes 5; an
                 // index of -1 (nothing selected) gives 2.
-                int correspondingNewLevelButtonIndex = Mathf.FloorToInt(currentLevelButtonIndex / 3f) * 3 + 2;
+                int correspondingNewLevelButtonIndex = Mathf.FloorToInt(Mathf.Max(currentLevelButtonIndex, 0) / 3f) * 3 + 2;
 
                 if (worldData.Levels.Count > correspondingNewLevelButtonIndex)
                 {
@@ -342,7 +343,7 @@ public class UILevelSelectPanel : AUIPanel
 
         ControllerType controllerType = ReInput.controllers.GetLastActiveControllerType();
         
-        if(controllerType != ControllerType.Joystick || controllerType != ControllerType.Keyboard)
+        if(controllerType != ControllerType.Joystick && controllerType != ControllerType.Keyboard)
         {
             // Assumes the world has at least one level.
             LevelData firstLevelData = worldData.Levels[0];

@@ -29,5 +29,8 @@ public class CloudSaveTests : Harness
 
         cloud.ApplyRawData(new byte[0]);
         Assert.Equal(remote, File.ReadAllBytes(path));
+
+        cloud.ApplyRawData(Encoding.UTF8.GetBytes("{\"player\":\"Zoë\"}"));
+        Assert.Equal("Zoë", save.SaveFile.Load("player", ""));
     }
 }

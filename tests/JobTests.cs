@@ -44,6 +44,9 @@ public class JobTests : Harness
     public void LevelSelectShowsProgressRefusesALockedLevelAndOpensAnOpenOne()
     {
         Play(Solve11);
+        // With the keys, a world with too few levels for the selected slot keeps the selection.
+        Play("wait 2; select 1-4; press act_RB; wait 1");
+        Assert.Equal("MeadowBonus", Golf.Menu.UI.LevelSelectPanel.SelectedLevelButton.Level.name);
         string output = Play("wait 2; dump LevelSelectPanel; scroll -1; wait 1; dump WorldName; scroll 1; wait 1; " +
             "click 1-3; wait 2; click 1-2; wait 3");
         Assert.Contains("Text \"1/6\"", output);

@@ -82,6 +82,11 @@ namespace Rewired
                 m_Delegates.Add(d);
             }
 
+            public void RemoveLastActiveControllerChangedDelegate(ActiveControllerChangedDelegate d)
+            {
+                m_Delegates.Remove(d);
+            }
+
             /// <summary>Makes the controller of this type the last active one; a change calls the delegates.</summary>
             internal void SetLastActive(ControllerType type)
             {
