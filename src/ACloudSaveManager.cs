@@ -27,7 +27,7 @@ public abstract class ACloudSaveManager
 	/// </summary>
 	public byte[] GetRawData()
 	{
-		GolfManager manager = ASISingleton<GolfManager>.Instance;
+		GolfManager manager = GolfManager.Instance;
 		if (manager == null) return null;
 
 		SaveManager save = manager.Save;
@@ -49,9 +49,9 @@ public abstract class ACloudSaveManager
 	/// </summary>
 	public void ApplyRawData(byte[] data)
     {
-		if (ASISingleton<GolfManager>.Instance != null && ASISingleton<GolfManager>.Instance.Save != null && ASISingleton<GolfManager>.Instance.Save.SaveFile != null)
+		if (GolfManager.Instance != null && GolfManager.Instance.Save != null && GolfManager.Instance.Save.SaveFile != null)
         {
-			ES3File file = ASISingleton<GolfManager>.Instance.Save.SaveFile;
+			ES3File file = GolfManager.Instance.Save.SaveFile;
 
 			var stringSave = Encoding.ASCII.GetString(data);
 			Debug.Log("Applying this save:" + stringSave);

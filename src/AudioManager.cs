@@ -51,7 +51,7 @@ public class AudioManager : MonoBehaviour
 
     public void Initialize()
     {
-        m_Options = LSTools.ASISingleton<GolfManager>.Instance.Options;
+        m_Options = GolfManager.Instance.Options;
 
         // Pushes the stored option volumes into the mixer as soon as the options are known.
         UpdateMusicVolume();

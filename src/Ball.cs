@@ -183,7 +183,7 @@ public class Ball : LSTools.CachedMonoBehaviour
 
         HighestVisualElevation = CurrentLogicBlock.GetVisualElevation();
 
-        Level level = LSTools.ASISingleton<GolfManager>.Instance.Game.LevelMgr.CurrentLevel;
+        Level level = GolfManager.Instance.Game.LevelMgr.CurrentLevel;
         StartMoveBlock = CurrentLogicBlock;
         LastSafeBlock = StartMoveBlock;
 

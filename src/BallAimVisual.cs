@@ -40,7 +40,7 @@ public class BallAimVisual : LSTools.CachedMonoBehaviour
         // Vibrates only on the hidden-to-visible transition, not on every call.
         if (set && IsVisible != set)
         {
-            LSTools.ASISingleton<GolfManager>.Instance.Vibrations.Selection();
+            GolfManager.Instance.Vibrations.Selection();
         }
 
         m_Renderer.enabled = set;
@@ -52,7 +52,7 @@ public class BallAimVisual : LSTools.CachedMonoBehaviour
         // Vibrates only when a visible aim line actually changes direction.
         if (IsVisible && m_CurrentDirection != dir)
         {
-            LSTools.ASISingleton<GolfManager>.Instance.Vibrations.Selection();
+            GolfManager.Instance.Vibrations.Selection();
         }
 
         m_CurrentDirection = dir;

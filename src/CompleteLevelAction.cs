@@ -18,7 +18,7 @@ public class CompleteLevelAction : AAction
 	public override void HandleStart()
 	{
 		base.HandleStart();
-		GolfManager instance = LSTools.ASISingleton<GolfManager>.Instance;
+		GolfManager instance = GolfManager.Instance;
 		if (instance != null && instance.Game != null)
 		{
 			LevelManager levelMgr = instance.Game.LevelMgr;

@@ -27,7 +27,7 @@ public class CreditsManager : ASceneManager
     protected void Awake()
     {
         // Registered in Awake, so GolfManager must already exist when the credits scene loads.
-        ASISingleton<GolfManager>.Instance.RegisterCredits(this);
+        GolfManager.Instance.RegisterCredits(this);
     }
 
     protected void OnDestroy()
@@ -39,7 +39,7 @@ public class CreditsManager : ASceneManager
 
     protected override void HandleInitialization()
     {
-        ASISingleton<GolfManager>.Instance.RegisterAudio(m_Audio);
+        GolfManager.Instance.RegisterAudio(m_Audio);
 
         if (m_UI != null)
         {
@@ -73,7 +73,7 @@ public class CreditsManager : ASceneManager
         if (scene.name == "game")
         {
             SceneManager.sceneLoaded -= HandleGameSceneLoaded;
-            ASISingleton<GolfManager>.Instance.Game.Flow.LoadLevel(m_TargetLevel, false, true);
+            GolfManager.Instance.Game.Flow.LoadLevel(m_TargetLevel, false, true);
         }
     }
 
@@ -87,6 +87,6 @@ public class CreditsManager : ASceneManager
     {
         // No name check here, so the first scene loaded after this request is treated as the menu.
         SceneManager.sceneLoaded -= HandleMenuSceneLoaded;
-        ASISingleton<GolfManager>.Instance.Menu.Flow.HandleTransitionFromCredits();
+        GolfManager.Instance.Menu.Flow.HandleTransitionFromCredits();
     }
 }

@@ -38,7 +38,7 @@ public class GameManager : ASceneManager
     /// </summary>
     private void Awake()
     {
-        ASISingleton<GolfManager>.Instance.RegisterGame(this);
+        GolfManager.Instance.RegisterGame(this);
     }
     private void OnDestroy()
     {
@@ -55,7 +55,7 @@ public class GameManager : ASceneManager
     {
         // Audio is registered with the GolfManager, not added as a module, so the GolfManager owns
         // its lifetime across scenes.
-        ASISingleton<GolfManager>.Instance.RegisterAudio(m_Audio);
+        GolfManager.Instance.RegisterAudio(m_Audio);
         
         // Modules initialize in this order; the level manager comes first because the UI, flow and
         // camera may read it.

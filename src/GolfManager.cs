@@ -305,7 +305,7 @@ public class GolfManager : ASISingleton<GolfManager>
 
     public static void PlaySFX(ESFXType type)
     {
-        AudioManager audio = ASISingleton<GolfManager>.Instance.Audio;
+        AudioManager audio = Instance.Audio;
         if (audio != null)
         {
             audio.PlaySFX(type);
@@ -314,7 +314,7 @@ public class GolfManager : ASISingleton<GolfManager>
 
     public static void StopSFX(ESFXType type)
     {
-        AudioManager audio = ASISingleton<GolfManager>.Instance.Audio;
+        AudioManager audio = Instance.Audio;
         if (audio != null)
         {
             audio.StopSFX(type);

@@ -24,7 +24,7 @@ public class InitManager : MonoBehaviour
 
     private void Initialize()
     {
-        ASISingleton<GolfManager>.Instance.Initialize();
+        GolfManager.Instance.Initialize();
     }
     
     private int m_GameServiceInitCounter;
@@ -44,7 +44,7 @@ public class InitManager : MonoBehaviour
         
     private void LoadTargetScene()
     {
-        SaveManager save = ASISingleton<GolfManager>.Instance.Save;
+        SaveManager save = GolfManager.Instance.Save;
         // A save that isn't loaded means a first run, which starts straight into the startup level
         // instead of the menu.
         if (save != null && !save.IsSaveLoaded)
@@ -72,7 +72,7 @@ public class InitManager : MonoBehaviour
             SceneManager.sceneLoaded -= HandleGameSceneLoaded;
             // The game scene's GameManager has registered in Awake by now, so Game is set when
             // this runs.
-            ASISingleton<GolfManager>.Instance.Game.Flow.LoadLevel(m_StartupLevel, false, true);
+            GolfManager.Instance.Game.Flow.LoadLevel(m_StartupLevel, false, true);
         }
     }
 
@@ -87,7 +87,7 @@ public class InitManager : MonoBehaviour
         // Unlike the game handler, this removes itself on the first scene loaded whatever its
         // name.
         SceneManager.sceneLoaded -= HandleMenuSceneLoaded;
-        ASISingleton<GolfManager>.Instance.Menu.Flow.HandleTransitionFromGame(null);
+        GolfManager.Instance.Menu.Flow.HandleTransitionFromGame(null);
     }
 
     #endregion Private Methods

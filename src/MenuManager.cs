@@ -32,7 +32,7 @@ public class MenuManager : ASceneManager
     /// </summary>
     private void Awake()
     {
-        ASISingleton<GolfManager>.Instance.RegisterMenu(this);
+        GolfManager.Instance.RegisterMenu(this);
     }
 
     private void OnDestroy()
@@ -45,7 +45,7 @@ public class MenuManager : ASceneManager
 
     protected override void HandleInitialization()
     {
-        ASISingleton<GolfManager>.Instance.RegisterAudio(m_Audio);
+        GolfManager.Instance.RegisterAudio(m_Audio);
 
         // The UI comes first because the flow reads its current panel while setting up its states.
         AddModule(m_UI);

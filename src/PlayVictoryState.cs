@@ -45,7 +45,7 @@ public class PlayVictoryState : AGameState
         // when the panel later requests a level.
         m_NextLevelData = null;
 
-        GolfManager mgr = ASISingleton<GolfManager>.Instance;
+        GolfManager mgr = GolfManager.Instance;
         if (mgr != null)
         {
             m_LevelMgr = mgr.Game.LevelMgr;
@@ -98,10 +98,10 @@ public class PlayVictoryState : AGameState
             }
 
             // reset stuff
-            GameManager gm = ASISingleton<GolfManager>.Instance.Game;
+            GameManager gm = GolfManager.Instance.Game;
             if (gm != null && gm.Camera != null)
             {
-                gm.Camera.SetCameraOutro(ASISingleton<GolfManager>.Instance.Options.IsReduceMotionOn);
+                gm.Camera.SetCameraOutro(GolfManager.Instance.Options.IsReduceMotionOn);
             }
         }
 
@@ -148,7 +148,7 @@ public class PlayVictoryState : AGameState
         m_UI.TopPanel.Hide(false, true);
         m_UI.HandPanel.Hide(false, true);
 
-        GameManager gm = ASISingleton<GolfManager>.Instance.Game;
+        GameManager gm = GolfManager.Instance.Game;
         if (gm != null && gm.Camera != null)
         {
             gm.Camera.StopWorldEndConfetti();
@@ -186,7 +186,7 @@ public class PlayVictoryState : AGameState
     /// </summary>
     private void CheckAchievements()
     {
-        AchievementManager achiMgr = ASISingleton<GolfManager>.Instance.Achievements;
+        AchievementManager achiMgr = GolfManager.Instance.Achievements;
         if (achiMgr != null && m_CurrentLevel != null)
         {
             if (m_CurrentLevel.ParentWorld != null)
@@ -285,7 +285,7 @@ public class PlayVictoryState : AGameState
             
             m_Panel.Show(false, true);
             
-            AudioManager audio = ASISingleton<GolfManager>.Instance.Audio;
+            AudioManager audio = GolfManager.Instance.Audio;
             if (audio != null && audio.MusicPlayer != null)
             {
                 audio.MusicPlayer.FadeOut();
@@ -304,7 +304,7 @@ public class PlayVictoryState : AGameState
         m_Panel.Hide(false, true);
         
         // pause world conf if it's going
-        GameManager gm = ASISingleton<GolfManager>.Instance.Game;
+        GameManager gm = GolfManager.Instance.Game;
         if (gm != null && gm.Camera != null)
         {
             gm.Camera.PauseWorldEndConfetti();

@@ -27,11 +27,11 @@ public class UnloadState : AGameState
     /// </summary>
     protected override void HandleEnter(AState prevState)
     {
-        GameManager gm = ASISingleton<GolfManager>.Instance.Game;
+        GameManager gm = GolfManager.Instance.Game;
         if (gm != null)
         {
             // unload level and despawn windows in any case
-            LevelManager lvlMgr = ASISingleton<GolfManager>.Instance.Game.LevelMgr;
+            LevelManager lvlMgr = GolfManager.Instance.Game.LevelMgr;
             if (lvlMgr != null)
             {
                 // The reload flag comes from SetReloading and stays set until it is changed, so it
