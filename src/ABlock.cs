@@ -306,7 +306,7 @@ public abstract class ABlock : LSTools.CachedMonoBehaviour
             case EDirection.SE: offset = new Vector3(1.0f, 0.0f, 0.0f); break;
             case EDirection.SW: offset = new Vector3(0.0f, 0.0f, -1.0f); break;
         }
-        offset *= ABlock.BLOCK_SIZE * 0.5f;
+        offset *= ABlock.BLOCK_HALF_SIZE;
         ret += offset;
         ret.y += ABlock.BALL_BASE_OFFSET;
 

@@ -74,8 +74,8 @@ public class AchievementManager
 		// levels.
 		if ((!worldData.IsBonusWorld && worldData.AreBaseLevelsCompleted()) || (worldData.IsBonusWorld && worldData.AreBonusLevelsCompleted()))
 		{
-			// Index 3 yields "ach_w3end", matching ACH_WORLD_BASE_TEMPLATE.
-			string achName = string.Format("ach_w{0}end", worldData.Index);
+			// Index 3 yields "ach_w3end".
+			string achName = string.Format(ACH_WORLD_BASE_TEMPLATE, worldData.Index);
 			UnlockAchievement(achName);
 		}
 	}
@@ -92,7 +92,7 @@ public class AchievementManager
 				return;
 			}
 		}
-		UnlockAchievement("ach_bonus");
+		UnlockAchievement(ACH_BONUS);
 	}
 
 	/// <summary>

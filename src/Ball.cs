@@ -142,7 +142,7 @@ public class Ball : LSTools.CachedMonoBehaviour
         // The peak height grows with the highest elevation seen during the move. For example,
         // HighestVisualElevation 1 gives 0.5*(1+3) = 2, and elvRatio 0.5 lands halfway between the
         // root y and that height.
-        float max_height = ((0.5f * (HighestVisualElevation + 3)));
+        float max_height = ABlock.BLOCK_ELEVATION * (HighestVisualElevation + ABlock.BALL_AIR_EXTRA_ELEVATION);
 
         float height = Mathf.Lerp(min_height, max_height, elvRatio);
         m_BallTransform.position = new Vector3(

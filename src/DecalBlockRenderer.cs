@@ -47,8 +47,8 @@ public class DecalBlockRenderer : ABlockRenderer
 
             // Keeps decals at least 0.1 inside each edge, so positions fall within ±0.4 on x and
             // z.
-            float searchXBoundary = 0.5f - SIZE_MARGIN;
-            float searchZBoundary = 0.5f - SIZE_MARGIN;
+            float searchXBoundary = ABlock.BLOCK_HALF_SIZE - SIZE_MARGIN;
+            float searchZBoundary = ABlock.BLOCK_HALF_SIZE - SIZE_MARGIN;
             do
             {
                 position = new Vector3(UnityEngine.Random.Range(-searchXBoundary, searchXBoundary), 0.0f,

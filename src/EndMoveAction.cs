@@ -9,7 +9,7 @@ public class EndMoveAction : EnterMoveAction
 	{
 		m_SlowDownMovement = false;
 		// Ends 0.2 below the mid root, so the ball sinks into the end block.
-		m_ToRoot.y -= 0.2f;
+		m_ToRoot.y -= BALL_SINK_DEPTH;
 	}
 
 	protected override float GetElevationRatio(float value)

@@ -82,7 +82,7 @@ public class MenuOptionsState : AGameState
             {
                 Player player = InputManager.GetRewiredPlayer();
                 float scrollValue = -player.GetAxis("mouse_Scroll");
-                m_Panel.Contents.anchoredPosition += Vector2.up * (scrollValue * 50.0f);
+                m_Panel.Contents.anchoredPosition += Vector2.up * (scrollValue * InputManager.MOUSE_SCROLL_SPEED);
             }
         }
     }

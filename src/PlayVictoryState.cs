@@ -107,7 +107,7 @@ public class PlayVictoryState : AGameState
 
         // At 2.4 seconds the level is finished, which is the 1 second of confetti plus the 1.4
         // second camera outro.
-        if (m_Timer >= 2.4f && !m_FinishedTimer)
+        if (m_Timer >= CONFETTI_DURATION + CAMERA_DURATION && !m_FinishedTimer)
         {
             m_FinishedTimer = true;
             FinishLevel();

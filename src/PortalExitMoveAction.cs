@@ -15,7 +15,7 @@ public class PortalExitMoveAction : ExitMoveAction
 	protected override float GetElevationRatio(float value)
 	{
 		// Ignores value and uses m_Ratio: the hop peaks at 0.3 halfway, since sin(0.5π) = 1.
-		return Mathf.Clamp01(Mathf.Sin(m_Ratio * (float)Mathf.PI)) * 0.3f;
+		return Mathf.Clamp01(Mathf.Sin(m_Ratio * Mathf.PI)) * BOUNCE_HEIGHT;
 	}
 
 	public override void HandleFinished()

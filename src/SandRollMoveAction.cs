@@ -4,7 +4,7 @@ public class SandRollMoveAction : AMoveAction
 {
 	private const float SAND_BALL_OFFSET = 0.15f;
 
-	protected override float m_Duration => SAND_BALL_OFFSET;
+	protected override float m_Duration => 0.15f;
 
 	public SandRollMoveAction(ABlock block, Ball ball)
 		: base(block, ball)
@@ -17,7 +17,7 @@ public class SandRollMoveAction : AMoveAction
 		base.HandleStart();
 		// Target shrinks to 15% of the way to the edge; the sine ratio then nudges the ball
 		// forward and back.
-		m_ToRoot = Vector3.Lerp(m_FromRoot, m_ToRoot, 0.15f);
+		m_ToRoot = Vector3.Lerp(m_FromRoot, m_ToRoot, SAND_BALL_OFFSET);
 		m_ElevationRange = Vector2.zero;
 	}
 

@@ -10,7 +10,7 @@ public class SmallBounceMoveAction : AMoveAction
 		: base(block, ball)
 	{
 		m_FromRoot = block.GetBallRootMidPosition();
-		m_ToRoot = m_FromRoot + new Vector3(0f, 0.3f, 0f);
+		m_ToRoot = m_FromRoot + new Vector3(0f, BOUNCE_HEIGHT, 0f);
 		m_ElevationRange = Vector2.zero;
 	}
 

@@ -59,13 +59,13 @@ public class UICardAnchor : CachedMonoBehaviour
     //--------------------------------------------------------------
     public void ResetSelection()
     {
-        Offset = new Vector3(0, 0);
+        Offset = new Vector3(0, DESELECTED_OFFSET);
         OnPositionChanged.Invoke();
     }
 
     public void SetSelection(bool set)
     {
-        Offset = new Vector3(0, set ? SELECTED_OFFSET : 0);
+        Offset = new Vector3(0, set ? SELECTED_OFFSET : DESELECTED_OFFSET);
         OnPositionChanged.Invoke();
     }
 
