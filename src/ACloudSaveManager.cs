@@ -35,7 +35,7 @@ public abstract class ACloudSaveManager
 
 		var rawBytes = save.SaveFile.LoadRawBytes();
 		Debug.Log($"SaveFile - RawBytes: {Encoding.ASCII.GetString(rawBytes)}");
-		Debug.Log($"File Length " + rawBytes.Length);
+		Debug.Log("File Length " + rawBytes.Length);
 
 		// The caller gets its own array, separate from the one the save file returned.
 		var finalRawBytes = new byte[rawBytes.Length];
@@ -55,12 +55,11 @@ public abstract class ACloudSaveManager
 
 			var stringSave = Encoding.ASCII.GetString(data);
 			Debug.Log("Applying this save:" + stringSave);
-			var save = stringSave;
-			Debug.Log($"Save: {save}");
-			Debug.Log("Save Length: " + save.Length);
+			Debug.Log($"Save: {stringSave}");
+			Debug.Log("Save Length: " + stringSave.Length);
 			// An empty cloud payload leaves the local file untouched yet still counts as a
 			// successful load.
-			if (save.Length > 0)
+			if (stringSave.Length > 0)
 			{
 				file.SaveRaw(data, file.settings);
 				file.Sync();
@@ -96,9 +95,9 @@ public abstract class ACloudSaveManager
 
 			Debug.Log("Checking LoadSuccessful: " + LoadSuccessful);
 
-			yield return new WaitUntil(() => LoadFinished == true);
+			yield return new WaitUntil(() => LoadFinished);
 
-			if(LoadSuccessful == true)
+			if(LoadSuccessful)
             {
 				Debug.Log("Cloud initialization - Success!");
 				LoadFinished = true;

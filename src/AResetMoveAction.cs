@@ -26,7 +26,7 @@ public abstract class AResetMoveAction : AMoveAction
 		m_ToRoot = block.GetBallRootMidPosition();
 		m_ToRoot.y -= m_HeightDiff;
 		m_StartAir = ball.InAir;
-		m_ElevationRange = new Vector2((float)(StartAirOrHigher ? 1 : 0), 0f);
+		m_ElevationRange = new Vector2(StartAirOrHigher ? 1 : 0, 0f);
 		// Air and landing state are captured at construction for the terrain calls during play.
 		m_ResetBlock = ball.StartMoveBlock;
 		m_CurrentAir = ball.Air;

@@ -70,7 +70,7 @@ public class FadeAnimation : AUIBehaviour
         m_FullColor = m_DefaultFullColor;
 
         LevelManager lvlMgr = null;
-        if ( (GolfManager.Instance.Game) != null )
+        if ( GolfManager.Instance.Game != null )
         {
             lvlMgr = GolfManager.Instance.Game.LevelMgr;
         }
@@ -117,7 +117,7 @@ public class FadeAnimation : AUIBehaviour
         m_FullColor = m_DefaultFullColor;
 
         LevelManager lvlMgr = null;
-        if ( (GolfManager.Instance.Game) != null )
+        if ( GolfManager.Instance.Game != null )
         {
             lvlMgr = GolfManager.Instance.Game.LevelMgr;
         }

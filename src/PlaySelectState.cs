@@ -222,7 +222,7 @@ public class PlaySelectState : AGameState
                 Card card = hand[i];
                 // Cards count as identical when the default sorter compares them as equal, not
                 // when they are the same object.
-                if (refCard == null  || card == null || !Card.CardSorter.CompareDefault(refCard, card, false).Equals(0))
+                if (refCard == null  || card == null || Card.CardSorter.CompareDefault(refCard, card, false) != 0)
                 {
                     return false;
                 }

@@ -23,7 +23,7 @@ public class SandRollMoveAction : AMoveAction
 
 	public override void HandleUpdate()
 	{
-		float posRatio = Mathf.Sin(m_Ratio * (float)Mathf.PI);
+		float posRatio = Mathf.Sin(m_Ratio * Mathf.PI);
 		UpdateBallPosition(posRatio);
 	}
 

@@ -6,10 +6,10 @@ public class SetBallShadowVisibilityActon : AAction
 
 	protected override float m_Duration => 0f;
 
-	public SetBallShadowVisibilityActon(Ball ball, bool @set)
+	public SetBallShadowVisibilityActon(Ball ball, bool visible)
 	{
 		m_Ball = ball;
-		m_TargetVisibility = @set;
+		m_TargetVisibility = visible;
 	}
 
 	/// <summary>

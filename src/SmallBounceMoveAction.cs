@@ -17,7 +17,7 @@ public class SmallBounceMoveAction : AMoveAction
 	public override void HandleUpdate()
 	{
 		// The sine ratio rises 0.3 above the mid root at half of the 0.35 s and returns.
-		float posRatio = Mathf.Sin(m_Ratio * (float)Mathf.PI);
+		float posRatio = Mathf.Sin(m_Ratio * Mathf.PI);
 		UpdateBallPosition(posRatio);
 	}
 
