@@ -87,7 +87,7 @@ public class AchievementManager
 		for (int i = 0; i < selectData.Worlds.Count; i++)
 		{
 			WorldData worldData = selectData.Worlds[i];
-			if (!(worldData == null) && !worldData.AreBonusLevelsCompleted())
+			if (worldData != null && !worldData.AreBonusLevelsCompleted())
 			{
 				return;
 			}

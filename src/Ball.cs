@@ -198,10 +198,10 @@ public class Ball : LSTools.CachedMonoBehaviour
 
         AddAction(new PauseAction(0.1f));
 
-        int the_seed = 0;
-        // the_seed caps the simulation at 999 steps, so blocks that keep restoring Air or Roll
+        int step_count = 0;
+        // step_count caps the simulation at 999 steps, so blocks that keep restoring Air or Roll
         // cannot loop forever.
-        while ((Air > 0 || Roll > 0) && the_seed < 999)
+        while ((Air > 0 || Roll > 0) && step_count < 999)
         {
             // Only a grounded, flat block that allows it is remembered as the last safe block to
             // return to.
@@ -232,7 +232,7 @@ public class Ball : LSTools.CachedMonoBehaviour
                 JustBouncedOffWall = false;
             }
 
-            the_seed++;
+            step_count++;
         }
 
         // InAir is cleared after simulation, so the visual playback does not see the simulated

@@ -25,10 +25,10 @@ public class BallBlinkAction : AAction
 		base.HandleUpdate();
 		// With 3 blinks, ratio × 6 mod 2 exceeds 1 in alternating sixths; ratio 0.2 gives 1.2, so
 		// true.
-		bool flag = m_Ratio * (float)m_BlinkCount * 2f % 2f > 1f;
-		if (m_Ball.IsOutOfBounds != flag)
+		bool outOfBounds = m_Ratio * m_BlinkCount * 2f % 2f > 1f;
+		if (m_Ball.IsOutOfBounds != outOfBounds)
 		{
-			m_Ball.SetOutOfBounds(flag);
+			m_Ball.SetOutOfBounds(outOfBounds);
 		}
 	}
 

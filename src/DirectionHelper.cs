@@ -43,8 +43,8 @@ public static class DirectionHelper
     /// </summary>
     public static EDirection GetRotatedDirection(this EDirection dir, EDirection mod)
     {
-        int gap = (int)dir + (int)mod;
-        return (EDirection)(gap % 4);
+        int sum = (int)dir + (int)mod;
+        return (EDirection)(sum % 4);
     }
 
     #endregion Modify

@@ -20,16 +20,16 @@ public class EnterMoveAction : AMoveAction
 	{
 		get
 		{
-			float num = base.m_Duration;
+			float duration = base.m_Duration;
 			if (m_SlowDownMovement)
 			{
-				num += 0.3f;
+				duration += 0.3f;
 			}
 			else if (m_FallDownMovement)
 			{
-				num += 0.03f * (float)m_FallDownElevationDiff;
+				duration += 0.03f * m_FallDownElevationDiff;
 			}
-			return num;
+			return duration;
 		}
 	}
 
@@ -49,12 +49,12 @@ public class EnterMoveAction : AMoveAction
 			m_FallDownMovement = true;
 			m_FallDownElevationDiff = elevation - block.Data.Elevation;
 		}
-		bool flag = m_Block is IceBlock && !ball.JustBouncedOffWall;
-		bool flag2 = m_Block is ConveyorBlock;
-		bool flag3 = !m_Block.IsSloped || m_Block.Data.Direction == m_Ball.Direction;
+		bool isIceSlide = m_Block is IceBlock && !ball.JustBouncedOffWall;
+		bool isConveyor = m_Block is ConveyorBlock;
+		bool isFlatOrFacingSlope = !m_Block.IsSloped || m_Block.Data.Direction == m_Ball.Direction;
 		// Slows down unless on ice (not just after a wall bounce), a conveyor, a slope facing
 		// another way, or while airborne or rolling.
-		m_SlowDownMovement = !flag && !flag2 && flag3 && m_Ball.Air == 0 && m_Ball.Roll == 0;
+		m_SlowDownMovement = !isIceSlide && !isConveyor && isFlatOrFacingSlope && m_Ball.Air == 0 && m_Ball.Roll == 0;
 		m_CurrentAir = ball.Air;
 		m_CurrentIsLanding = ball.IsLanding;
 	}

@@ -352,8 +352,8 @@ public class LevelManager : AModule
 
             for (int x = 0; x < max; ++x)
             {
-                var row = textBlocks[x];
-                var blockData = row.Split(ITEM_DELIMITER);
+                var blockText = textBlocks[x];
+                var blockData = blockText.Split(ITEM_DELIMITER);
                 var data = new BlockData(x, y, blockData);
                 blocksData[x, y] = data;
             }

@@ -127,7 +127,6 @@ public class LevelSelectData : ScriptableObject
     /// </summary>
     public WorldData GetNextWorld(WorldData data)
     {
-        WorldData next = null;
         for (int i = 0; i < Worlds.Count - 1; ++i)
         {
             if (data == Worlds[i])
@@ -136,7 +135,7 @@ public class LevelSelectData : ScriptableObject
             }
         }
 
-        return next;
+        return null;
     }
 
     /// <summary>

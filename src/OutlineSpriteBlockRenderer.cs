@@ -84,16 +84,12 @@ public class OutlineSpriteBlockRenderer : ASpriteBlockRenderer
         if (cornerNeighbor.IsHole)
             return BLACK_PILLAR_HOLE_DIFF;
 
-        int ret = cornerNeighbor.Data.Elevation;
-
-        return ret;
+        return cornerNeighbor.Data.Elevation;
     }
 
     private int GetOwnElevation()
     {
-        int ret = m_Block.Data.Elevation;
-
-        return ret;
+        return m_Block.Data.Elevation;
     }
 
     /// <summary>

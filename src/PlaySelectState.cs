@@ -210,14 +210,14 @@ public class PlaySelectState : AGameState
         if (m_LevelMgr != null)
         {
             List<Card> hand = m_LevelMgr.CurrentCards;
-            int altLastTurn = hand.Count;
-            if (altLastTurn <= 0)
+            int cardCount = hand.Count;
+            if (cardCount <= 0)
             {
                 return false;
             }
             
             Card refCard = hand[0];
-            for (int i = 1; i < altLastTurn; i++)
+            for (int i = 1; i < cardCount; i++)
             {
                 Card card = hand[i];
                 // Cards count as identical when the default sorter compares them as equal, not

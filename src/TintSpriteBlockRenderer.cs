@@ -11,8 +11,7 @@ public class TintSpriteBlockRenderer : ASpriteBlockRenderer
         if (m_Renderer != null)
         {
             // Multiplies with the prefab's own colour, so its tint and alpha are kept.
-            var color = m_Renderer.color * block.PaletteData.TopColorLow;
-            m_Renderer.color = color;
+            m_Renderer.color *= block.PaletteData.TopColorLow;
         }
     }
 }

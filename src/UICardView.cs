@@ -254,13 +254,12 @@ public class UICardView : AUIBehaviour,
             // The position needs to be updated to animate from, as the position of the anchor might change
             // anytime, without warning or notification to us
             m_AnimTimer += Time.deltaTime;
-            // The timer keeps growing past the duration, so deltaTime goes above 1; the curve is
+            // The timer keeps growing past the duration, so animRatio goes above 1; the curve is
             // evaluated there and LerpUnclamped may overshoot or settle depending on the curve.
-            float deltaTime = m_AnimTimer / m_AnimDuration;
-            float animDelta = Anchor.MovementCurve.Evaluate(deltaTime);
+            float animRatio = m_AnimTimer / m_AnimDuration;
+            float animDelta = Anchor.MovementCurve.Evaluate(animRatio);
             Vector3 target = Vector3.LerpUnclamped(m_AnimStartPos, newAnchorPos, animDelta);
-            Vector3 newPos = new Vector3(target.x, target.y, target.z);
-            Transform.position = newPos;
+            Transform.position = target;
         }
     }
 

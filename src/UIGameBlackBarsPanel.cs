@@ -11,7 +11,7 @@ public class UIGameBlackBarsPanel : AUIPanel
     [SerializeField] private RectTransform m_BottomBar;
 
     // State values
-    private float m_CurrentBarVisiblity;
+    private float m_CurrentBarVisibility;
     private float m_TargetBarVisibility;
     private const float BAR_SPEED = 2;
 
@@ -56,18 +56,18 @@ public class UIGameBlackBarsPanel : AUIPanel
     //-------------------------------------
     private void UpdateBarsVisibility()
     {
-        if (m_CurrentBarVisiblity != m_TargetBarVisibility)
+        if (m_CurrentBarVisibility != m_TargetBarVisibility)
         {
             // Get direction to target
-            float dir = Mathf.Sign(m_TargetBarVisibility - m_CurrentBarVisiblity);
+            float dir = Mathf.Sign(m_TargetBarVisibility - m_CurrentBarVisibility);
 
             // Move to target
-            m_CurrentBarVisiblity += Time.deltaTime * BAR_SPEED * dir;
+            m_CurrentBarVisibility += Time.deltaTime * BAR_SPEED * dir;
 
             // Finish transition on overshoot
-            if (dir != Mathf.Sign(m_TargetBarVisibility - m_CurrentBarVisiblity))
+            if (dir != Mathf.Sign(m_TargetBarVisibility - m_CurrentBarVisibility))
             {
-                m_CurrentBarVisiblity = m_TargetBarVisibility;
+                m_CurrentBarVisibility = m_TargetBarVisibility;
             }
 
             // Set Scale
@@ -78,14 +78,14 @@ public class UIGameBlackBarsPanel : AUIPanel
     private void ForceBarsVisibility(bool set)
     {
         m_TargetBarVisibility = (set) ? 1 : 0;
-        m_CurrentBarVisiblity = m_TargetBarVisibility;
+        m_CurrentBarVisibility = m_TargetBarVisibility;
         SetBarVisibility();
     }
 
     private void SetBarVisibility()
     {
         // Set Scale
-        Vector3 barScale = new Vector3(1, m_CurrentBarVisiblity, 1);
+        Vector3 barScale = new Vector3(1, m_CurrentBarVisibility, 1);
         m_TopBar.localScale = barScale;
         m_BottomBar.localScale = barScale;
     }

@@ -22,9 +22,9 @@ public class UIMainMenuVerticalPanel : AUIMainMenuPanel
 
     private void AddButtonSpacing()
     {
-        GameObject gameObject = new GameObject();
-        gameObject.AddComponent(typeof(RectTransform));
+        GameObject spacer = new GameObject();
+        spacer.AddComponent(typeof(RectTransform));
 
-        gameObject.transform.SetParent(m_ButtonDir);
+        spacer.transform.SetParent(m_ButtonDir);
     }
 }

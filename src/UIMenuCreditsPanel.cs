@@ -40,7 +40,7 @@ public class UIMenuCreditsPanel : AUIPanel
     private const float DEFAULT_SCROLL_SPEED = 50;
     private const float MAX_SCROLL_SPEED = 1500;
 
-    private float m_scrollSpeed = DEFAULT_SCROLL_SPEED;
+    private float m_ScrollSpeed = DEFAULT_SCROLL_SPEED;
 
     protected override bool m_InitializeVisible => false;
 
@@ -210,19 +210,19 @@ public class UIMenuCreditsPanel : AUIPanel
     {
         // factor in [-1, 1] picks speed and direction, e.g. 0.5 gives 775 and -1 gives -1500; 0
         // gives 50.
-        m_scrollSpeed = Mathf.Lerp(DEFAULT_SCROLL_SPEED, MAX_SCROLL_SPEED, Mathf.Abs(factor)) * Mathf.Sign(factor);
+        m_ScrollSpeed = Mathf.Lerp(DEFAULT_SCROLL_SPEED, MAX_SCROLL_SPEED, Mathf.Abs(factor)) * Mathf.Sign(factor);
     }
 
 	private void UpdateScroll()
 	{
 		if(m_CreditsDir != null)
 		{
-			RectTransform rTransofrm = m_CreditsDir.transform as RectTransform;
+			RectTransform rTransform = m_CreditsDir.transform as RectTransform;
 
-            Vector3 rTransformPos = rTransofrm.localPosition;
-			// Frame-rate independent: moves m_scrollSpeed units per second upward.
-			rTransformPos.y += Time.deltaTime * m_scrollSpeed;
-			rTransofrm.localPosition = rTransformPos;
+            Vector3 rTransformPos = rTransform.localPosition;
+			// Frame-rate independent: moves m_ScrollSpeed units per second upward.
+			rTransformPos.y += Time.deltaTime * m_ScrollSpeed;
+			rTransform.localPosition = rTransformPos;
 		}      
 	}
 

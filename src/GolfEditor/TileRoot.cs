@@ -28,17 +28,17 @@ namespace GolfEditor
         {
             get
             {
-                int ele = 0;
+                int topIndex = 0;
 
                 for (int i = 0; i < elements.Length; i++)
                 {
                     if (elements[i].gameObject.activeSelf)
                     {
-                        ele = i;
+                        topIndex = i;
                     }
                 }
 
-                return elements[ele].level;
+                return elements[topIndex].level;
             }
         }
 
@@ -88,24 +88,24 @@ namespace GolfEditor
                 // to 90, NW to 180 and NE to 270 degrees about Y.
                 if (rotation != Rotation.None)
                 {
-                    float dir = 0;
+                    float angle = 0;
                     if (rotation == Rotation.SW)
                     {
-                        dir = 90;
+                        angle = 90;
                     }
                     else if (rotation == Rotation.SE)
                     {
-                        dir = 0;
+                        angle = 0;
                     }
                     else if (rotation == Rotation.NE)
                     {
-                        dir = 270;
+                        angle = 270;
                     }
                     else if (rotation == Rotation.NW)
                     {
-                        dir = 180;
+                        angle = 180;
                     }
-                    elements[j].transform.localEulerAngles = new Vector3(0, dir, 0);
+                    elements[j].transform.localEulerAngles = new Vector3(0, angle, 0);
                 }
 
                 elements[j].root = this;
