@@ -1,4 +1,3 @@
-using LSTools;
 using System;
 using System.Collections;
 using System.Text;

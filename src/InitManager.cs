@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections;
 using UnityEngine.Events;
-using LSTools;
 
 public class InitManager : MonoBehaviour
 {
